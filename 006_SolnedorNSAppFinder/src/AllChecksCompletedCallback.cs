@@ -1,0 +1,4 @@
+namespace Solnedor.NS.AppFinder
+{
+    public delegate void AllChecksCompletedCallback(DFAppChecker inAppChecker);
+}
