@@ -179,9 +179,9 @@ namespace Solnedor.Prt.NetTools
                     throw new Exception("No subnet specified");
 
                 int maskBits = Convert.ToInt32(parts[1]);
-                // /31 and anything above 32 are rejected. Convert.ToInt32 throws on non-numeric
-                // text, and the catch below records that message.
-                if ((maskBits == 31) || (maskBits > 32))
+                // /31, negative counts and anything above 32 are rejected. Convert.ToInt32 throws on
+                // non-numeric text, and the catch below records that message.
+                if ((maskBits == 31) || (maskBits > 32) || (maskBits < 0))
                     throw new Exception("Invalid mask bit count");
 
                 // C# masks a uint shift count to its low 5 bits, so a shift by 32 acts as a shift
@@ -348,6 +348,7 @@ namespace Solnedor.Prt.NetTools
             try
             {
                 DFSubnetInfo calc = DFNetCalc.GetIPAddressRange(inSubnet);
+                if (calc.ErrorMessage != String.Empty) return retVal;
                 uint curBase, maxHost = 0;
 
                 if (inIncludeAllAddresses)
@@ -361,13 +362,14 @@ namespace Solnedor.Prt.NetTools
                     maxHost = calc.iEndIP;
                 }
 
-                for (uint i = curBase; i <= maxHost; i++)
+                // A ulong counter, so the loop ends after 255.255.255.255 instead of wrapping to 0.
+                for (ulong i = curBase; i <= maxHost; i++)
                 {
                     // An inMaxCount of zero or less returns an empty list.
                     if (retVal.Count() >= inMaxCount) break;
                     // Reversed so the most significant octet comes first on a little-endian
                     // machine, which is the byte order IPAddress expects.
-                    byte[] host = BitConverter.GetBytes(i).Reverse().ToArray();
+                    byte[] host = BitConverter.GetBytes((uint)i).Reverse().ToArray();
                     retVal.Add(new System.Net.IPAddress(host));
                 }
                 return retVal;

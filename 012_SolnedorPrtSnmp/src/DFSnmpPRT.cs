@@ -305,6 +305,7 @@ namespace Solnedor.Prt.Snmp
                 v3.msgGlobalData.ReportRequest = true;
                 v3.msgData.plaintext.Type = SNMPv3pduType.SNMP_MSG_GET;
                 SendResult vlSendResult = await Send(dst, v3.GetBytes());
+                if (vlSendResult.error != 0) throw new Exception(vlSendResult.errorMessage);
 
                 v3 = new SNMPv3Message(vlSendResult.buff);
                 v3.peerAddress = vlSendResult.address;
@@ -523,6 +524,7 @@ namespace Solnedor.Prt.Snmp
                 ret.msgPDU.VarBindList.AddRange(inVBL);
 
                 SendResult vlResult = await Send(dst, ret.GetBytes(vli_ReqID));
+                if (vlResult.error != 0) throw new Exception(vlResult.errorMessage);
                 ret = new SNMPv2Message(vlResult.buff);
                 ret.peerAddress = vlResult.address;
 
@@ -602,6 +604,7 @@ namespace Solnedor.Prt.Snmp
 
 
                 SendResult vlResult = await Send(dst, ret.GetBytes());
+                if (vlResult.error != 0) throw new Exception(vlResult.errorMessage);
 
                 ret = new SNMPv3Message(vlResult.buff);
                 ret.peerAddress = vlResult.address;

@@ -16,7 +16,28 @@ namespace Solnedor.Prt.Snmp
         x46 =           0x46,
         x47 =           0x47,
         x80 =           0x80,
-        x81 =           0x81 
+        x81 =           0x81,
+        NULL =          Null,
+        String =        OctetString,
+        ObjectId =      Oid,
+        IpAddress =     ipAddress,
+        SEQUENCE =      Sequence,
+        Counter =       0x41,
+        Unsigned =      0x42,
+        Timeticks =     0x43,
+        Float32 =       0x44,
+        Float64 =       0x45,
+        Counter64 =     0x46,
+        UInteger32 =    0x47,
+        Get =           0xA0,
+        Get_Next =      0xA1,
+        Get_Response =  0xA2,
+        Test =          0xA3,
+        TRAP_V1 =       0xA4,
+        GET_BULK =      0xA5,
+        Test_Response = 0xA6,
+        TRAP_V2 =       0xA7,
+        Report =        0xA8
     }
 
     public enum SNMPv3pduError: byte
@@ -52,7 +73,11 @@ namespace Solnedor.Prt.Snmp
         SNMP_MSG_GETBULK =  0xa5,
         SNMP_MSG_INFORM =   0xa6,
         SNMP_MSG_TRAP2 =    0xa7,
-        SNMP_MSG_REPORT =   0xa8 
+        SNMP_MSG_REPORT =   0xa8,
+        Get =               SNMP_MSG_GET,
+        GetRequest =        SNMP_MSG_GET,
+        GETREQUEST =        SNMP_MSG_GET,
+        GetNextRequest =    SNMP_MSG_GETNEXT
     }
 
     public enum SNMPv3secLevel: int
@@ -66,6 +91,7 @@ namespace Solnedor.Prt.Snmp
     {
         Error,
         Report,
-        NoError
+        NoError,
+        Success = NoError
     }
 }

@@ -35,9 +35,9 @@ namespace Solnedor.Prt.Storage
         IFolder lfLocalCSTL = FileSystem.Current.LocalStorage;
 
         // Get the file if it exists.
-        ExistenceCheckResult folderexist = lfLocalCSTL.CheckExistsAsync(inFolder + "/" + inFileName).Result;
-        // The path joins folder and name with "/"; an empty folder gives a leading "/".
-        IFile lfSingleFile = lfLocalCSTL.GetFileAsync(inFolder + "/" + inFileName).Result;
+        ExistenceCheckResult folderexist = lfLocalCSTL.CheckExistsAsync(GetFilePath(inFolder, inFileName)).Result;
+        // The path joins folder and name with "/"; an empty folder means the root, as on save.
+        IFile lfSingleFile = lfLocalCSTL.GetFileAsync(GetFilePath(inFolder, inFileName)).Result;
 
         return lfSingleFile.ReadAllTextAsync().Result;
         }
@@ -75,21 +75,19 @@ namespace Solnedor.Prt.Storage
 
         IFolder lfLocalCSTL = FileSystem.Current.LocalStorage;
 
-        // Get the folder if it exists, otherwise create it.
-        IFolder lfFolder = lfLocalCSTL.CreateFolderAsync(inFolder,
-                PCLStorage.CreationCollisionOption.OpenIfExists).Result;
+        // Get the file if it exists; a missing file throws and there is nothing to delete.
+        IFile lfSingleFile = lfLocalCSTL.GetFileAsync(GetFilePath(inFolder, inFileName)).Result;
 
-        // Create the file, overwriting if necessary.
-
-        IFile lfSingleFile = lfFolder.CreateFileAsync(inFileName,
-                PCLStorage.CreationCollisionOption.ReplaceExisting).Result;
-
-        // The returned task is not awaited, so a failed delete is not caught here and the method
-        // may return before the file is gone.
-        lfSingleFile.DeleteAsync();
+        // Wait blocks until the file is gone.
+        lfSingleFile.DeleteAsync().Wait();
        }
       catch (System.Exception lExc) {
        }
       } // DeleteFile
+
+    private static string GetFilePath(string inFolder, string inFileName)
+      {
+      return inFolder == "" ? inFileName : inFolder + "/" + inFileName;
+      }
     } // class DFUserFiles
   } // namespace Solnedor.Prt.Storage

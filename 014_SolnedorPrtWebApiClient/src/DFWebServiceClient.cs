@@ -142,6 +142,8 @@ namespace Solnedor.Prt.WebApiClient {
 				string jsonString = sr.ReadToEnd();
 
 				DFTransport dfRet2 = JsonConvert.DeserializeObject<DFTransport>(jsonString);
+				// An empty body deserializes to null; it is reported like any other bad reply.
+				if (dfRet2 == null) throw new Exception("Empty reply");
 				state.ret = dfRet2;
 			} catch (Exception e) {
 				state.ret.error = -1;
