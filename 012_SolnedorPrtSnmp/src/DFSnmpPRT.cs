@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Security.Cryptography;
 using Solnedor.Prt.Common;
 using Solnedor.Prt.Crypto;
 
@@ -228,8 +229,10 @@ namespace Solnedor.Prt.Snmp
             try
             {
                 byte[] vlReceiveBytes = udp.EndReceive(ar, ref remoteEndpoint);
-                vlSnmpV3Msg = new SNMPv3Message(vlReceiveBytes);
-                if (vlSnmpV3Msg.msgGlobalData.msgID != vli_ReqID) throw new Exception("Wrong response ID");
+                SNMPv3Message vlReply = new SNMPv3Message(vlReceiveBytes);
+                if (vlReply.msgGlobalData.msgID != vli_ReqID) throw new Exception("Wrong response ID");
+                vlReply.peerAddress = remoteEndpoint.ToString();
+                vlSnmpV3Msg = vlReply;
 
                 udp.Close();
                 udp.Dispose();
@@ -582,7 +585,7 @@ namespace Solnedor.Prt.Snmp
                     else
                         bytePrivKey = PwdToKeyMD5(Encoding.UTF8.GetBytes(dst.pwdPriv), ret.msgSecurityParametersSeq.msgAuthoritativeEngineID);
 
-                    DESreturn desRet = encryptDES(bytePrivKey, ret.msgData.plaintext.GetBytes(),
+                    DESreturn desRet = encryptDES(bytePrivKey, ret.msgData.GetBytes(false),
                                                     ret.msgSecurityParametersSeq.msgAuthoritativeEngineBoots);
 
                     ret.msgSecurityParametersSeq.salt = desRet.salt;
@@ -644,23 +647,50 @@ namespace Solnedor.Prt.Snmp
         }
 
         
+        // RFC 3414 8.1.1: DES-CBC with the first 8 key bytes; the last 8 are the pre-IV, XORed with
+        // the salt (engine boots, then a local counter), which goes out as the privacy parameter.
         DESreturn encryptDES(byte[] encryptKey, byte[] dataToEncrypt, int EngineBoots)
         {
-            return new Solnedor.Prt.Crypto.DESreturn();
+            DESreturn ret = new DESreturn();
+            int vli_local = Interlocked.Increment(ref local32);
+            ret.salt = BitConverter.GetBytes(EngineBoots).Reverse().Concat(BitConverter.GetBytes(vli_local).Reverse()).ToArray();
+            byte[] padded = new byte[(dataToEncrypt.Length + 7) / 8 * 8];
+            Array.Copy(dataToEncrypt, padded, dataToEncrypt.Length);
+            using (DES des = CreateDES(encryptKey, ret.salt))
+                ret.encryptedData = des.CreateEncryptor().TransformFinalBlock(padded, 0, padded.Length);
+            return ret;
         }
         byte[] decryptDES(byte[] decryptKey, byte[] dataToDencrypt, byte[] salt)
         {
-            return (new byte[100]);
+            using (DES des = CreateDES(decryptKey, salt))
+                return des.CreateDecryptor().TransformFinalBlock(dataToDencrypt, 0, dataToDencrypt.Length - dataToDencrypt.Length % 8);
         }
+        static DES CreateDES(byte[] privKey, byte[] salt)
+        {
+            DES des = DES.Create();
+            des.Mode = CipherMode.CBC;
+            des.Padding = PaddingMode.None;
+            des.Key = privKey.Take(8).ToArray();
+            des.IV = privKey.Skip(8).Take(8).Select((b, i) => (byte)(b ^ salt[i])).ToArray();
+            return des;
+        }
+        // RFC 3414 A.2.1: MD5 over 1 MiB of the repeated password, localised with the engine ID.
         byte[] PwdToKeyMD5(byte[] password, byte[] EngineID)
         {
-            return (new byte[100]);
+            byte[] stream = new byte[1048576];
+            for (int i = 0; i < stream.Length; i++) stream[i] = password[i % password.Length];
+            using (MD5 md5 = MD5.Create())
+            {
+                byte[] ku = md5.ComputeHash(stream);
+                return md5.ComputeHash(ku.Concat(EngineID).Concat(ku).ToArray());
+            }
         }
 
-       
+        // HMAC-MD5-96 over the whole message, built with 12 zero bytes in the digest field.
         byte[] GetMD5digest(byte[] authKey, byte[] WholeMsg)
         {
-            return (new byte[100]);
+            using (HMACMD5 hmac = new HMACMD5(authKey))
+                return hmac.ComputeHash(WholeMsg).Take(12).ToArray();
         }
 
 

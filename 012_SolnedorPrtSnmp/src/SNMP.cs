@@ -13,14 +13,13 @@ namespace Solnedor.Prt.Snmp
         public SNMPv3int(int inValue, SNMPv3dataType inType)
         {
             IntType = inType;
-            // Length is chosen by magnitude only: 0xFE gives 1 byte, 0xFF gives 2, 0xFFFF gives 3.
-            // Negative values are below 0xFF, so they always get one byte, which is the lowest
-            // little-endian byte of the value.
-            byte valueLen = Convert.ToByte(inValue < 0xff ? 1 : inValue < 0xffff ? 2 : inValue < 0xffffff ? 3 : 4);
-            // BitConverter yields little-endian bytes on common platforms; the low valueLen bytes
-            // are taken and reversed so the result is big-endian. For example, 300 (0x012C)
-            // becomes { 0x01, 0x2C }.
-            Value = BitConverter.GetBytes(inValue).Take(valueLen).Reverse().ToArray();
+            // Big-endian two's complement in as few bytes as keep the sign: 128 is { 0x00, 0x80 },
+            // -5 is { 0xFB }, 300 (0x012C) is { 0x01, 0x2C }.
+            byte[] be = BitConverter.GetBytes(inValue).Reverse().ToArray();
+            int skip = 0;
+            while (skip < 3 && ((be[skip] == 0x00 && be[skip + 1] < 0x80) || (be[skip] == 0xFF && be[skip + 1] >= 0x80)))
+                skip++;
+            Value = be.Skip(skip).ToArray();
         }
 
         public SNMPv3int(byte[] inBytes, out int processed_bytes)
@@ -54,30 +53,20 @@ namespace Solnedor.Prt.Snmp
 
         public Int64 AsInt64()
         {
-            Int64 retVal = 0;
-            int byteIndex = 0;
-            retVal = 0;
-            for (int i = Value.Length - 1; i >= 0; i--)
-            {
-                // Value bytes are read big-endian with no sign extension, so a leading byte of
-                // 0x80 or more still gives a positive result. The Math.Pow double holds powers of
-                // 256 exactly up to 8 bytes.
-                retVal += Value[i] * Convert.ToInt64(Math.Pow(0x100, byteIndex));
-                byteIndex += 1;
-            }
+            // Value bytes are read big-endian. An Integer with a leading byte of 0x80 or more is
+            // negative, so it is sign extended; the application types are unsigned.
+            Int64 retVal = (IntType == SNMPv3dataType.Integer && Value.Length > 0 && Value[0] >= 0x80) ? -1 : 0;
+            foreach (byte b in Value)
+                retVal = (retVal << 8) | b;
             return retVal;
         }
 
         public UInt64 AsUInt64()
         {
+            // A 9-byte Counter64 has a leading zero byte, which shifts out.
             UInt64 retVal = 0;
-            int byteIndex = 0;
-            retVal = 0;
-            for (int i = Value.Length - 1; i >= 0; i--)
-            {
-                retVal += Value[i] * Convert.ToUInt64(Math.Pow(0x100, byteIndex));
-                byteIndex += 1;
-            }
+            foreach (byte b in Value)
+                retVal = (retVal << 8) | b;
             return retVal;
         }
 

@@ -95,7 +95,7 @@ namespace Solnedor.Prt.Snmp
         {
             List<byte> vbListBytes = new List<byte>();
             vbListBytes.Add(0x30);
-            vbListBytes.Add((byte)GetVBbytes().Length);
+            vbListBytes.AddRange(SNMPv3helper.GetBERsizeBytes(GetVBbytes().Length));
             vbListBytes.AddRange(GetVBbytes());
             return vbListBytes.ToArray();
         }
@@ -137,7 +137,7 @@ namespace Solnedor.Prt.Snmp
                         break;
                 }
                 vbBytes.Add((byte)SNMPv3dataType.Sequence);
-                vbBytes.Add((byte)vb.ToArray().Length);
+                vbBytes.AddRange(SNMPv3helper.GetBERsizeBytes(vb.ToArray().Length));
                 vbBytes.AddRange(vb.ToArray());
             }
             bytes.AddRange(vbBytes);

@@ -21,10 +21,10 @@ namespace Solnedor.Tests
             Directory.CreateDirectory(Path.Combine(Dir, "mibs"));
             string conf = "[snmp] persistentDir " + Dir + "\n" +
                 File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "snmpd.conf")) + inExtraConfig + "\n";
-            File.WriteAllText(Path.Combine(Dir, "snmpd.conf"), conf);
+            File.WriteAllText(Path.Combine(Dir, "agent.conf"), conf.Replace("$OUT", AppContext.BaseDirectory));
             Port = FreeUdpPort();
             var psi = new ProcessStartInfo("/usr/sbin/snmpd",
-                $"-f -Lo -C -c {Dir}/snmpd.conf -p {Dir}/pid udp:{inHost}:{Port}")
+                $"-f -Lo -C -c {Dir}/agent.conf -p {Dir}/pid udp:{inHost}:{Port}")
             { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
             psi.Environment["MIBDIRS"] = Path.Combine(Dir, "mibs");
             psi.Environment["MIBS"] = "";
