@@ -56,6 +56,7 @@ namespace Solnedor.NS.AppFinder
 				SNMPv3agent agent = new SNMPv3agent(inTarget.ToString());
 				agent.community =(string) inPrms;
 				agent.version = 1;
+				agent.port = inPort;
 
 				List<SNMPv3varBind> vbl_t = new List<SNMPv3varBind>();
 				vbl_t.Add(new SNMPv3varBind("1.3.6.1.2.1.1.5.0", SNMPv3dataType.NULL, ""));

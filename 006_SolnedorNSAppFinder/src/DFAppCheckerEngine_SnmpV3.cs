@@ -56,6 +56,7 @@ namespace Solnedor.NS.AppFinder
 			{
 				SNMPv3agent agent = new SNMPv3agent(inTarget.ToString());
 				agent.version =3;
+				agent.port = inPort;
 
 				snmp.SnmpSendAsyncV3ping(agent);
 				                             

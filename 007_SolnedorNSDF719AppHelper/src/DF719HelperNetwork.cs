@@ -6,7 +6,6 @@ using System.Linq;
 using Solnedor.Prt.Common;
 using static System.Environment;
 using Solnedor.Prt.Snmp;
-using Solnedor.Prt.Snmp.PDU;
 
 namespace Solnedor.NS.DF719.AppHelper
 {

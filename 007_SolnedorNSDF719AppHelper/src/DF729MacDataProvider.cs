@@ -9,8 +9,6 @@ using static System.Environment;
 using Solnedor.Prt.Snmp;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using Solnedor.Prt.Snmp.PDU;
-using Solnedor.NS.Storage.DeviceDiagram;
 
 namespace Solnedor.NS.DF719.AppHelper
 {

@@ -562,7 +562,7 @@ namespace Solnedor.NS.NDE
             if (disposedValue)
                 return;
             SnmpSendResult ro = (SnmpSendResult)ResultObject;
-            if (ro != null && (ro.transportErrorType != default(SnmpSendResult.DFTransportErrorType)))
+            if (ro != null && (ro.transportErrorType != default(SnmpSendResultType)))
             {
                 if (ro.VarBindList[0].OID.StartsWith("1.3.6.1.2.1.17.7.1.2.2.1.2") && ro.VarBindList[0].Value != "" ||
                     ro.VarBindList[1].OID.StartsWith("1.3.6.1.2.1.17.4.3.1.2") && ro.VarBindList[1].Value != "" ||

@@ -135,8 +135,8 @@ namespace Solnedor.NS.NDE
                         var vl_tsk = Task.Factory.StartNew(async (object inObject) =>
                         {
                             DFNetworkDeviceSslInfoResult vl_ret = inObject as DFNetworkDeviceSslInfoResult;
-                            Solnedor.Prt.NetTools.DFSslChecker vl_skl = new Solnedor.Prt.NetTools.DFSslChecker();
-                            Solnedor.Prt.NetTools.DFSslCheckResult vl_result = await vl_skl.SslCheck(vl_ret.HostAddress, vl_ret.Port);
+                            DFSslChecker vl_skl = new DFSslChecker();
+                            DFSslCheckResult vl_result = await vl_skl.SslCheck(vl_ret.HostAddress, vl_ret.Port);
                             // The policy errors and certificate are copied only when the check
                             // reports no error. On a negative Error the result is still stored and
                             // reported, with those fields left unset.

@@ -92,6 +92,8 @@ namespace Solnedor.Prt.Snmp
         Error,
         Report,
         NoError,
-        Success = NoError
+        Success = NoError,
+        // A good answer to a v3 discovery (a REPORT PDU, which the async ping path marks NoError).
+        Ask = NoError
     }
 }

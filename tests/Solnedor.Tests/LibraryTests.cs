@@ -133,7 +133,7 @@ namespace Solnedor.Tests
                 l.Prefixes.Add($"http://127.0.0.1:{port}/");
                 try { l.Start(); }
                 catch (HttpListenerException) when (i < 5) { continue; }
-                Task.Run(() =>
+                Peers.Run(() =>
                 {
                     while (l.IsListening)
                     {

@@ -3,7 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace Solnedor.Tests
 {
@@ -49,5 +51,92 @@ namespace Solnedor.Tests
             try { process.Kill(); process.WaitForExit(5000); } catch (Exception) { }
             try { Directory.Delete(Dir, true); } catch (Exception) { }
         }
+    }
+
+    /// <summary>A UPnP device: an SSDP responder on a loopback UDP port that answers M-SEARCH with a
+    /// LOCATION, and an HTTP server that serves the device XML there.</summary>
+    public sealed class UpnpDevice : IDisposable
+    {
+        public readonly int Port;
+        public readonly IPAddress Address;
+        readonly UdpClient udp;
+        readonly HttpListener http;
+
+        public UpnpDevice(string inAddress = "127.0.0.1", string inName = "Test Router")
+        {
+            Address = IPAddress.Parse(inAddress);
+            udp = new UdpClient(new IPEndPoint(Address, 0));
+            Port = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
+            int httpPort = TcpPeers.FreeTcpPort();
+            http = new HttpListener();
+            http.Prefixes.Add($"http://127.0.0.1:{httpPort}/");
+            http.Start();
+            string xml = "<?xml version=\"1.0\"?><root xmlns=\"urn:schemas-upnp-org:device-1-0\"><device>" +
+                $"<friendlyName>{inName}</friendlyName><manufacturer>DF Labs</manufacturer><modelNumber>R-7</modelNumber></device></root>";
+            Peers.Run(() =>
+            {
+                while (http.IsListening)
+                {
+                    try
+                    {
+                        var c = http.GetContext();
+                        byte[] b = Encoding.UTF8.GetBytes(xml);
+                        c.Response.OutputStream.Write(b, 0, b.Length);
+                        c.Response.Close();
+                    }
+                    catch (Exception) { return; }
+                }
+            });
+            Peers.Run(() =>
+            {
+                while (true)
+                {
+                    try
+                    {
+                        var from = new IPEndPoint(IPAddress.Any, 0);
+                        string req = Encoding.UTF8.GetString(udp.Receive(ref from));
+                        if (!req.StartsWith("M-SEARCH")) continue;
+                        byte[] b = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nCACHE-CONTROL: max-age=1800\r\n" +
+                            $"LOCATION: http://127.0.0.1:{httpPort}/device.xml\r\nST: upnp:rootdevice\r\n\r\n");
+                        udp.Send(b, b.Length, from);
+                    }
+                    catch (Exception) { return; }
+                }
+            });
+        }
+
+        public void Dispose()
+        {
+            udp.Close();
+            http.Close();
+        }
+    }
+
+    public static class Peers
+    {
+        /// <summary>A peer's loop on its own thread, so a busy thread pool does not delay it.</summary>
+        public static void Run(Action inLoop) { new Thread(() => inLoop()) { IsBackground = true }.Start(); }
+    }
+
+    public static class TcpPeers
+    {
+        public static int FreeTcpPort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        /// <summary>A listener that accepts and holds connections.</summary>
+        public static TcpListener Listen(string inAddress = "127.0.0.1")
+        {
+            var l = new TcpListener(IPAddress.Parse(inAddress), 0);
+            l.Start();
+            return l;
+        }
+
+        public static int PortOf(TcpListener inListener) => ((IPEndPoint)inListener.LocalEndpoint).Port;
     }
 }
