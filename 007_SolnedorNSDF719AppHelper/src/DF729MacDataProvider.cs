@@ -106,7 +106,10 @@ namespace Solnedor.NS.DF719.AppHelper
                                     // contains a comma keeps only its text up to the first comma.
                                     string[] parts = line.Split(',');
 
-                                    records.Add(new MacRecord() { mac = parts[1], vendor = parts[2] });
+                                    // A quoted address that runs over several lines leaves lines with
+                                    // fewer fields; they are skipped.
+                                    if (parts.Length > 2)
+                                        records.Add(new MacRecord() { mac = parts[1], vendor = parts[2] });
                                 }
                                 ix++;
                             }

@@ -490,8 +490,9 @@ namespace Solnedor.NS.NDE
                         VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.17.7.1.2.2.1.2", SNMPv3dataType.Null, ""));
                         VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.17.4.3.1.2", SNMPv3dataType.Null, ""));
                         VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.17.4.3.1.2.1", SNMPv3dataType.Null, ""));
-                        VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.5.0", SNMPv3dataType.Null, ""));
-                        VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.6.0", SNMPv3dataType.Null, ""));
+                        // GetNext, so the system name and location are asked without their ".0".
+                        VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.5", SNMPv3dataType.Null, ""));
+                        VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.6", SNMPv3dataType.Null, ""));
                         VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.17.1.1", SNMPv3dataType.Null, ""));
 
 

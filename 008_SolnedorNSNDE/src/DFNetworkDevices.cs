@@ -80,12 +80,11 @@ namespace Solnedor.NS.NDE
                 }
 
                 // Raises the completion event from a separate watcher that checks every 250 ms.
-                // Only tasks whose status is Running hold it back. The first pause gives the new
-                // tasks time to start.
+                // Every task that has not completed holds it back.
                 Task.Run(() =>
                 {
                     Thread.Sleep(250);
-                    while (vl_tsks.Where(aaa => aaa.Status == TaskStatus.Running).Count() > 0) Thread.Sleep(250);
+                    while (vl_tsks.Where(aaa => !aaa.IsCompleted).Count() > 0) Thread.Sleep(250);
                 }).ContinueWith((result) =>
                 {
 
@@ -162,7 +161,7 @@ namespace Solnedor.NS.NDE
                 Task.Run(() =>
                 {
                     Thread.Sleep(250);
-                    while (vl_tsks.Where(aaa => aaa.Status == TaskStatus.Running).Count() > 0) Thread.Sleep(250);
+                    while (vl_tsks.Where(aaa => !aaa.IsCompleted).Count() > 0) Thread.Sleep(250);
                 }).ContinueWith((result) =>
                 {
 
@@ -196,12 +195,13 @@ namespace Solnedor.NS.NDE
                         if (result.Result != null) UpnpHeaders.Add(result.Result);
                         if (OnUpdateInfoAir != null) OnUpdateInfoAir(DFNetworkDeviceUpdateInfoType.Upnp, result.Result);
                     });
+                    vl_tsks.Add(vl_tsk);
                 }
 
                 Task.Run(() =>
                 {
                     Thread.Sleep(250);
-                    while (vl_tsks.Where(aaa => aaa.Status == TaskStatus.Running).Count() > 0) Thread.Sleep(250);
+                    while (vl_tsks.Where(aaa => !aaa.IsCompleted).Count() > 0) Thread.Sleep(250);
                 }).ContinueWith((result) =>
                 {
 

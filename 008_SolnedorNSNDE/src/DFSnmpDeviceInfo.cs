@@ -24,7 +24,7 @@ namespace Solnedor.NS.NDE
 		public SNMPv3agent SnmpAgent;
 		public string Name { get; set; }
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private string _lastError = "No data";
-		public string LastError { set { _lastError = value; } }
+		public string LastError { get { return _lastError; } set { _lastError = value; } }
 		public string Description { get; set; }
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private string _objectID;
 		public string ObjectID { set { _objectID = value; } }

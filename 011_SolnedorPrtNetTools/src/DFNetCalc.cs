@@ -613,14 +613,14 @@ namespace Solnedor.Prt.NetTools
             DFUPnP_MSearchResult retVal = new DFUPnP_MSearchResult();
             try
             {
-                // Splitting on \n leaves a trailing \r on each line of a CRLF response.
+                // Splitting on \n leaves a trailing \r on each line of a CRLF response; it is trimmed.
                 string[] searchResults = inString.Split(new char[] { '\n' });
                 // Header names are matched regardless of case. If there is no LOCATION line, this
                 // yields null, the Substring below throws, and xmlAddress stays null.
                 string requiredResult = searchResults.Where(aaa => aaa.ToUpper().StartsWith("LOCATION")).
                                            FirstOrDefault()?.ToString();
 
-                retVal.xmlAddress = requiredResult.Substring(requiredResult.IndexOf("http"), requiredResult.Length - requiredResult.IndexOf("http") - 1);
+                retVal.xmlAddress = requiredResult.Substring(requiredResult.IndexOf("http")).TrimEnd('\r');
                 UriBuilder uriBuilder = new UriBuilder(retVal.xmlAddress);
                 // UriBuilder gives just the host part of the location URL.
                 retVal.HostIP = uriBuilder.Host;

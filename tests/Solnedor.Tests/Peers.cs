@@ -17,14 +17,14 @@ namespace Solnedor.Tests
         public readonly string Dir;
         readonly Process process;
 
-        public SnmpAgent(string inExtraConfig = "", string inHost = "127.0.0.1")
+        public SnmpAgent(string inExtraConfig = "", string inHost = "127.0.0.1", int inPort = 0)
         {
             Dir = Path.Combine(Path.GetTempPath(), "df719-snmpd-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(Dir, "mibs"));
             string conf = "[snmp] persistentDir " + Dir + "\n" +
                 File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "snmpd.conf")) + inExtraConfig + "\n";
             File.WriteAllText(Path.Combine(Dir, "agent.conf"), conf.Replace("$OUT", AppContext.BaseDirectory));
-            Port = FreeUdpPort();
+            Port = inPort > 0 ? inPort : FreeUdpPort();
             var psi = new ProcessStartInfo("/usr/sbin/snmpd",
                 $"-f -Lo -C -c {Dir}/agent.conf -p {Dir}/pid udp:{inHost}:{Port}")
             { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
@@ -62,10 +62,10 @@ namespace Solnedor.Tests
         readonly UdpClient udp;
         readonly HttpListener http;
 
-        public UpnpDevice(string inAddress = "127.0.0.1", string inName = "Test Router")
+        public UpnpDevice(string inAddress = "127.0.0.1", string inName = "Test Router", int inPort = 0)
         {
             Address = IPAddress.Parse(inAddress);
-            udp = new UdpClient(new IPEndPoint(Address, 0));
+            udp = new UdpClient(new IPEndPoint(Address, inPort));
             Port = ((IPEndPoint)udp.Client.LocalEndPoint).Port;
             int httpPort = TcpPeers.FreeTcpPort();
             http = new HttpListener();
@@ -138,5 +138,40 @@ namespace Solnedor.Tests
         }
 
         public static int PortOf(TcpListener inListener) => ((IPEndPoint)inListener.LocalEndpoint).Port;
+
+        /// <summary>A TLS server with a self-signed certificate for CN=device.test, O=DFLabs.</summary>
+        public static TcpListener ListenTls(string inAddress)
+        {
+            using (var key = System.Security.Cryptography.RSA.Create(2048))
+            {
+                var req = new System.Security.Cryptography.X509Certificates.CertificateRequest("CN=device.test, O=DFLabs", key,
+                    System.Security.Cryptography.HashAlgorithmName.SHA256, System.Security.Cryptography.RSASignaturePadding.Pkcs1);
+                var made = req.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(30));
+                var cert = System.Security.Cryptography.X509Certificates.X509CertificateLoader.LoadPkcs12(made.Export(
+                    System.Security.Cryptography.X509Certificates.X509ContentType.Pfx), null);
+                return Serve(inAddress, c =>
+                {
+                    var ssl = new System.Net.Security.SslStream(c.GetStream());
+                    ssl.AuthenticateAsServer(cert);
+                    ssl.ReadByte();
+                });
+            }
+        }
+
+        /// <summary>A listener that runs inHandle for each connection on its own thread.</summary>
+        public static TcpListener Serve(string inAddress, Action<TcpClient> inHandle)
+        {
+            var l = Listen(inAddress);
+            Peers.Run(() =>
+            {
+                while (true)
+                {
+                    TcpClient c;
+                    try { c = l.AcceptTcpClient(); } catch (Exception) { return; }
+                    Peers.Run(() => { try { using (c) inHandle(c); } catch (Exception) { } });
+                }
+            });
+            return l;
+        }
     }
 }
