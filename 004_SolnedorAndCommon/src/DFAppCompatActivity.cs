@@ -18,6 +18,12 @@ namespace Solnedor.And.Common
     {
         public virtual Type BackIntentDefaultType { get; set; }
         
+		protected override void OnCreate(Bundle savedInstanceState)
+		{
+			base.OnCreate(savedInstanceState);
+			((DFApplication)this.Application).BackIntentTypes.Add(this.GetType());
+		}
+
 
 		public virtual void Cleanup()
 		{

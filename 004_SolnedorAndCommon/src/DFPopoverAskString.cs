@@ -14,7 +14,6 @@ using Android.Text;
 
 namespace Solnedor.And.Common
 {
-    public delegate void DFValueSelectedCallback(string inValueText);	
     //
     // Окно с выбором строки
     //

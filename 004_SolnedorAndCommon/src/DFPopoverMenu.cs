@@ -11,7 +11,6 @@ using Android.Graphics;
 
 namespace Solnedor.And.Common
 {
-    public delegate void DFRowSelectedCallback(string inValueText);	
     //
     // Окно со списком
     //

@@ -40,7 +40,7 @@ namespace Solnedor.And.DF719
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.Activity_About);
+            SetContentView(Resource.Layout.activity_about);
 
             // The shared helper lives on the application object, and this cast expects the
             // application to be MainApplication.
@@ -118,7 +118,7 @@ namespace Solnedor.And.DF719
         {
             // A recycled row view is reused when the list offers one; a new view is inflated only
             // when there is none.
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.Activity_CurrentInternetConnectionPart, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_CurrentDevices, parent, false);
             try
             {
                 TextView textView1 = view.FindViewById<TextView>(Resource.Id.textView31);
@@ -169,7 +169,7 @@ namespace Solnedor.And.DF719
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListView_Item2_N, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_DF2Line, parent, false);
             try
             {
                 TextView textView1 = view.FindViewById<TextView>(Resource.Id.textView31);
@@ -234,7 +234,7 @@ namespace Solnedor.And.DF719
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListView_Item2_N, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_DF2Line, parent, false);
             try
             {
                 int pppTextColumnMax = 24;
@@ -322,7 +322,7 @@ namespace Solnedor.And.DF719
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListView_Item2_N, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_DF2Line, parent, false);
             try
             {
                 TextView textView1 = view.FindViewById<TextView>(Resource.Id.textView31);
@@ -403,7 +403,7 @@ namespace Solnedor.And.DF719
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListView_Item4, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_SnmpInterface, parent, false);
             try
             {
                 TextView textView1 = view.FindViewById<TextView>(Resource.Id.textView31);
@@ -514,7 +514,7 @@ namespace Solnedor.And.DF719
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListView_Item2_N, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_DF2Line, parent, false);
             try
             {
                 TextView textView1 = view.FindViewById<TextView>(Resource.Id.textView31);
@@ -571,7 +571,7 @@ namespace Solnedor.And.DF719
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListView_Item2_N, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_DF2Line, parent, false);
             try
             {
                 TextView textView1 = view.FindViewById<TextView>(Resource.Id.textView31);

@@ -60,11 +60,11 @@ namespace Solnedor.And.DF719
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.layout_connectioninfo);
+            SetContentView(Resource.Layout.layout_ConnectionInfo);
             AppHelper = ((MainApplication)Application).AppHelper;
 
             listView1 = FindViewById<ListView>(Resource.Id.listView1);
-            fabBack = FindViewById<Android.Support.Design.Widget.FloatingActionButton>(Resource.Id.fab);
+            fabBack = FindViewById<Android.Support.Design.Widget.FloatingActionButton>(Resource.Id.fabBack);
             fabBack.Click += (sender, e) =>
             {
                 DoBackClick();
@@ -107,7 +107,7 @@ namespace Solnedor.And.DF719
         {
             try
             {
-                layoutAds = this.FindViewById<LinearLayout>(Resource.Id.relAds);
+                layoutAds = this.FindViewById<LinearLayout>(Resource.Id.layoutAds);
                 if (inAdsEnabled)
                 {
                     layoutAds.Visibility = ViewStates.Visible;
@@ -197,7 +197,8 @@ namespace Solnedor.And.DF719
                 Task<RequestWebResult>.Run(() =>
                 {
                     var k = new DFWebServiceClient();
-                    var vl_url = "https://responder.example/responder/api/values?cmd=a&prm=bb";
+                    // DF719_RESPONDER_URL points the request at another responder, such as a local one.
+                    var vl_url = Environment.GetEnvironmentVariable("DF719_RESPONDER_URL") ?? "https://responder.example/responder/api/values?cmd=a&prm=bb";
                     return k.RequestWeb(vl_url, "2.5.39", DFCryptHelper.PckString("YOUR_API_CODE", "YOUR_API_KEY"), "GET_ISP_ADDRESS");
                 }).ContinueWith((result) =>
                 {

@@ -55,12 +55,12 @@ namespace Solnedor.And.DF719
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.layout_detectors);
+            SetContentView(Resource.Layout.activity_detectors);
             AppHelper = ((MainApplication)Application).AppHelper;
 
             txtHeader = FindViewById<TextView>(Resource.Id.textView1);
             txtHeader.Text = AppHelper.GetSelectedSetName();
-            txtAll = FindViewById<TextView>(Resource.Id.textAll);
+            txtAll = FindViewById<TextView>(Resource.Id.txtAll);
             // The link greys out while saving and turns green again once the save finishes.
             txtAll.Click += (e, ea) =>
             {
@@ -79,7 +79,7 @@ namespace Solnedor.And.DF719
                     txtAll.SetTextColor(new Color(ContextCompat.GetColor(BaseContext, Resource.Color.grayish_green)));
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             };
-            txtNone = FindViewById<TextView>(Resource.Id.textNone);
+            txtNone = FindViewById<TextView>(Resource.Id.txtNone);
             txtNone.Click += (e, ea) =>
             {
                 txtNone.SetTextColor(new Color(ContextCompat.GetColor(BaseContext, Resource.Color.light_grayish_color)));
@@ -93,7 +93,7 @@ namespace Solnedor.And.DF719
                     txtNone.SetTextColor(new Color(ContextCompat.GetColor(BaseContext, Resource.Color.grayish_green)));
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             };
-            txtInvert = FindViewById<TextView>(Resource.Id.textInvert);
+            txtInvert = FindViewById<TextView>(Resource.Id.txtInvert);
             txtInvert.Click += (e, ea) =>
             {
                 txtInvert.SetTextColor(new Color(ContextCompat.GetColor(BaseContext, Resource.Color.light_grayish_color)));
@@ -108,7 +108,7 @@ namespace Solnedor.And.DF719
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             };
 
-            fabBack = FindViewById<Android.Support.Design.Widget.FloatingActionButton>(Resource.Id.fab);
+            fabBack = FindViewById<Android.Support.Design.Widget.FloatingActionButton>(Resource.Id.fabBack);
             fabBack.Click += FabBack_Click;
             
             listView1 = FindViewById<ListView>(Resource.Id.listView1);
@@ -195,13 +195,13 @@ namespace Solnedor.And.DF719
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.layout_onedetector, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_SelectDetectors, parent, false);
             try
             {
                 TextView txtA = view.FindViewById<TextView>(Resource.Id.label);
                 TextView txtD = view.FindViewById<TextView>(Resource.Id.description);
                 TextView txtDD = view.FindViewById<TextView>(Resource.Id.ddns);
-                CheckBox ch = view.FindViewById<CheckBox>(Resource.Id.checkBox);
+                CheckBox ch = view.FindViewById<CheckBox>(Resource.Id.checkBox1);
                 DFDetectorInfo ind = _items[position];
                 txtA.Text = AppHelper.GetAppNameFull(ind.Type, ind.Port);
                 txtD.Text = ind.TypeStr + "-" + ind.Port;

@@ -62,7 +62,7 @@ namespace Solnedor.And.DF719
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.layout_currentConnection, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_CurrentConnections, parent, false);
             try
             {
                 TextView txtA = view.FindViewById<TextView>(Resource.Id.label);

@@ -65,7 +65,7 @@ namespace Solnedor.And.DF719
         {
             // A recycled row is reused as is; every field must be set again below or stale text
             // from another device shows.
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.layout_savedDevice, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_SavedDevices, parent, false);
             try
             {
                 TextView txtA = view.FindViewById<TextView>(Resource.Id.label);

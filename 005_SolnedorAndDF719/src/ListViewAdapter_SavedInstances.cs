@@ -66,7 +66,7 @@ namespace Solnedor.And.DF719
         {
             // A recycled row keeps old text if anything below throws, since the catch returns the
             // view unchanged.
-            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.layout_savedInstance, parent, false);
+            View view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_SavedInstances, parent, false);
             try
             {
                 TextView txtA = view.FindViewById<TextView>(Resource.Id.label);

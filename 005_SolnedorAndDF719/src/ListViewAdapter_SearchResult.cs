@@ -63,7 +63,7 @@ namespace Solnedor.And.DF719
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            var view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.list_searchres, parent, false);
+            var view = convertView ?? _activity.LayoutInflater.Inflate(Resource.Layout.ListViewRow_SearchResult, parent, false);
 
             try
             {

@@ -5,6 +5,42 @@ namespace Solnedor.And.DF719
     public partial class Resource
     {
 
+        public class Color
+        {
+
+            // aapt resource value: 0x7f060000
+            public const int Gray = 2131099648;
+
+            // aapt resource value: 0x7f060001
+            public const int GreenYellow = 2131099649;
+
+            // aapt resource value: 0x7f060002
+            public const int Red = 2131099650;
+
+            // aapt resource value: 0x7f060003
+            public const int Yellow = 2131099651;
+
+            // aapt resource value: 0x7f060004
+            public const int SolneDorBlue = 2131099652;
+
+            // aapt resource value: 0x7f060005
+            public const int SolneDorRed = 2131099653;
+
+            // aapt resource value: 0x7f060006
+            public const int grayish_green = 2131099654;
+
+            // aapt resource value: 0x7f060007
+            public const int light_grayish_color = 2131099655;
+            static Color()
+            {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Color()
+            {
+            }
+        }
+        
         public class Drawable
         {
 
@@ -583,6 +619,15 @@ namespace Solnedor.And.DF719
 
             // aapt resource value: 0x7f0200b7
             public const int tooltip_frame_light = 2130837687;
+            // aapt resource value: 0x7f0200c0
+            public const int ic_network_black_24dp = 2130837696;
+
+            // aapt resource value: 0x7f0200c1
+            public const int ic_highlight_off_black_24dp = 2130837697;
+
+            // aapt resource value: 0x7f0200c2
+            public const int ic_help_black_24dp = 2130837698;
+
             static Drawable()
             {
                 global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1456,6 +1501,48 @@ namespace Solnedor.And.DF719
 
             // aapt resource value: 0x7f0d0035
             public const int wrap_content = 2131558453;
+            // aapt resource value: 0x7f0d0119
+            public const int label = 2131558681;
+
+            // aapt resource value: 0x7f0d011a
+            public const int description = 2131558682;
+
+            // aapt resource value: 0x7f0d011b
+            public const int ddns = 2131558683;
+
+            // aapt resource value: 0x7f0d011c
+            public const int textView31 = 2131558684;
+
+            // aapt resource value: 0x7f0d011d
+            public const int textView101 = 2131558685;
+
+            // aapt resource value: 0x7f0d011e
+            public const int list_sr_title = 2131558686;
+
+            // aapt resource value: 0x7f0d011f
+            public const int list_sr_resultlist = 2131558687;
+
+            // aapt resource value: 0x7f0d0120
+            public const int list_sr_description = 2131558688;
+
+            // aapt resource value: 0x7f0d0121
+            public const int list_sr_macvendor = 2131558689;
+
+            // aapt resource value: 0x7f0d0122
+            public const int list_sr_img_saved_open = 2131558690;
+
+            // aapt resource value: 0x7f0d0123
+            public const int list_sr_img_star_white = 2131558691;
+
+            // aapt resource value: 0x7f0d0124
+            public const int list_sr_img_star_yellow = 2131558692;
+
+            // aapt resource value: 0x7f0d0125
+            public const int list_sr_img_star_yellow_old = 2131558693;
+
+            // aapt resource value: 0x7f0d0126
+            public const int list_sr_tnw = 2131558694;
+
             static Id()
             {
                 global::Android.Runtime.ResourceIdManager.UpdateIdValues();

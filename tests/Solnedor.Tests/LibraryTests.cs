@@ -90,6 +90,7 @@ namespace Solnedor.Tests
         }
     }
 
+    [Collection(TestData.Collection)]
     public class UserFilesTests
     {
         static UserFilesTests() { TestData.UseOwnDataHome(); }
@@ -190,6 +191,8 @@ namespace Solnedor.Tests
     /// <summary>One data folder (XDG_DATA_HOME) for the whole test run.</summary>
     public static class TestData
     {
+        /// <summary>Tests that change XDG_DATA_HOME or read files under it run one at a time.</summary>
+        public const string Collection = "data home";
         public static readonly string Home = Path.Combine(Path.GetTempPath(), "df719-data-" + Guid.NewGuid().ToString("N"));
         public static void UseOwnDataHome()
         {

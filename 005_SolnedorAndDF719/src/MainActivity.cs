@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Support.Design.Widget;
+using Android.Widget;
+using Solnedor.And.Common;
+using Solnedor.And.DF719.AppHelper;
+using Solnedor.NS.DF719.AppHelper;
+
+namespace Solnedor.And.DF719
+{
+    /// <summary>
+    /// The start screen: the saved instances, the current telnet connections, the saved devices or
+    /// the open devices, switched by its buttons; the menu opens the other screens.
+    /// </summary>
+    [Activity(Label = "DF719", MainLauncher = true)]
+    public class MainActivity : DFAppCompatActivity
+    {
+        public AppHelperAnd AppHelper;
+        public DF719MainPageShowState ShowState = DF719MainPageShowState.Saved;
+        public TextView textHeader;
+        public ListView listView1;
+        public List<DFCurrentConnectionItem> CurrentConnections = new List<DFCurrentConnectionItem>();
+
+        private const string MenuSearch = "Search";
+        private const string MenuConnectionInfo = "Connection info";
+        private const string MenuAbout = "About";
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.activity_main);
+            AppHelper = ((MainApplication)Application).AppHelper;
+
+            textHeader = FindViewById<TextView>(Resource.Id.textHeader);
+            listView1 = FindViewById<ListView>(Resource.Id.listView1);
+            FindViewById<FloatingActionButton>(Resource.Id.fabSaved).Click += (s, e) => Show(DF719MainPageShowState.Saved);
+            FindViewById<FloatingActionButton>(Resource.Id.fabCurrent).Click += (s, e) => Show(DF719MainPageShowState.Current);
+            FindViewById<FloatingActionButton>(Resource.Id.fabSavedDevices).Click += (s, e) => Show(DF719MainPageShowState.SavedDevices);
+            FindViewById<FloatingActionButton>(Resource.Id.fabCurrentDevices).Click += (s, e) => Show(DF719MainPageShowState.CurrentDevices);
+
+            FloatingActionButton fabMenu = FindViewById<FloatingActionButton>(Resource.Id.fabMenu);
+            fabMenu.Click += (s, e) =>
+            {
+                new DFPopoverMenu().ShowMenu(new List<string> { MenuSearch, MenuConnectionInfo, MenuAbout }, fabMenu, MenuSelected, this, Resource.Id.rootView);
+            };
+
+            BackIntentDefaultType = typeof(MainActivity);
+            Show(ShowState);
+        }
+
+        private void MenuSelected(string inValue)
+        {
+            Type vl_type = inValue == MenuSearch ? typeof(SearchActivity) : inValue == MenuConnectionInfo ? typeof(ConnectionInfoActivity) : typeof(AboutActivity);
+            StartActivity(new Intent(this, vl_type));
+        }
+
+        public void Show(DF719MainPageShowState inState)
+        {
+            ShowState = inState;
+            MainApplication vl_app = (MainApplication)Application;
+            switch (inState)
+            {
+                case DF719MainPageShowState.Saved:
+                    textHeader.Text = "Saved";
+                    listView1.Adapter = new ListViewAdapter_SavedInstances(this, AppHelper.SavedInstances, AppHelper);
+                    break;
+                case DF719MainPageShowState.Current:
+                    textHeader.Text = "Current";
+                    CurrentConnections = vl_app.telnetSessions.collection.GroupBy(aaa => aaa.RemoteAddress)
+                        .Select(ggg => new DFCurrentConnectionItem() { Address = ggg.Key, Sessions = ggg.ToList() }).ToList();
+                    listView1.Adapter = new ListViewAdapter_CurrentConnections(this, CurrentConnections, AppHelper);
+                    break;
+                case DF719MainPageShowState.SavedDevices:
+                    textHeader.Text = "Saved devices";
+                    listView1.Adapter = new ListViewAdapter_SavedDevices(this, AppHelper.SavedDevices, AppHelper);
+                    break;
+                case DF719MainPageShowState.CurrentDevices:
+                    textHeader.Text = "Current devices";
+                    listView1.Adapter = new ListViewAdapter_CurrentDevices(this, AppHelper.OpenDevices, AppHelper);
+                    break;
+            }
+        }
+    }
+}
