@@ -121,7 +121,10 @@ namespace Solnedor.And.DF719
                 // The vendor label is shown whenever an ARP MAC is known, even when the
                 // description comes from SNMP.
                 if (tr.ArpMAC != "")
+                {
+                    l_tv_macvendor.Text = tr.MacVendor;
                     l_tv_macvendor.Visibility = ViewStates.Visible;
+                }
                 // Fallback order for the description: SNMP value, MAC vendor, reverse DNS name cut
                 // to 16 characters, then the item's own description. Each step runs only while the
                 // text is still empty.
@@ -138,8 +141,8 @@ namespace Solnedor.And.DF719
                 // Sessions are matched to the row by comparing the remote address with the row
                 // title. A connected session tints the icon red; sessions that exist but are all
                 // disconnected tint it blue.
-                var adhl = telnetSessions.collection.Where(aaa => aaa.RemoteAddress == tr.Title);
-                if (adhl.Count() > 0)
+                var adhl = telnetSessions?.collection.Where(aaa => aaa.RemoteAddress == tr.Title);
+                if (adhl != null && adhl.Count() > 0)
                     if (adhl.Where(bbb => bbb.connected == true ).Count() > 0)
                     {
                         imgs_saved_open.Visibility = ViewStates.Visible;

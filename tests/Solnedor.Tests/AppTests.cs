@@ -17,9 +17,14 @@ namespace Solnedor.Tests
         readonly Host host;
         public string Screen;
 
-        public App(string inDir = null)
+        public App(string inDir = null, string inDetectorsJson = null)
         {
             Dir = inDir ?? Path.Combine(Path.GetTempPath(), "df719-app-" + Guid.NewGuid().ToString("N"));
+            if (inDetectorsJson != null)
+            {
+                Directory.CreateDirectory(Path.Combine(Dir, "AppSettings"));
+                File.WriteAllText(Path.Combine(Dir, "AppSettings", "DetectorSets.json"), inDetectorsJson);
+            }
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Dir);
             host = new Host(null);
             Screen = host.Start();
@@ -161,6 +166,78 @@ namespace Solnedor.Tests
                     Assert.StartsWith("== SearchActivity", again.Do("click fabBack"));
                 }
             }
+        }
+    
+        /// <summary>A detector set with a TCP port, SNMP v2 and v3 on the agent's port and UPnP on the
+        /// responder's port, and a TCP port that nothing listens on.</summary>
+        static string Detectors(int inTcp, int inSnmp, int inUpnp) =>
+            "{\"SelectedSetName\":\"Lab\",\"DetectorSets\":[{\"Name\":\"Lab\",\"Detectors\":[" +
+            $"{{\"Type\":0,\"Port\":{inTcp}}},{{\"Type\":1,\"Port\":{inSnmp},\"App\":\"snmp v2\",\"Prms\":\"public\"}}," +
+            $"{{\"Type\":1,\"Port\":{inSnmp},\"App\":\"snmp v3\"}},{{\"Type\":1,\"Port\":{inUpnp},\"App\":\"upnp\"}}," +
+            $"{{\"Type\":0,\"Port\":{TcpPeers.FreeTcpPort()}}}]}}]}}";
+
+        [Fact]
+        public void SearchListsTheServicesThatAnswer()
+        {
+            var tcp = TcpPeers.Listen();
+            using (var agent = new SnmpAgent())
+            using (var upnp = new UpnpDevice())
+            using (var app = new App(inDetectorsJson: Detectors(TcpPeers.PortOf(tcp), agent.Port, upnp.Port)))
+            {
+                app.Do("click fabMenu", "item listView1 0");
+                Assert.Equal("Lab", app.Text("txtDetectorSetName"));
+                app.Do("click txtTargetNetwork", "type txtValue 127.0.0.0/30", "click txtOK");
+                Assert.Equal("127.0.0.0/30", app.Text("txtTargetNetwork"));
+                Assert.Equal("2 addresses", app.Text("txtTargetCount"));
+                app.Do("click fabSearch", "wait 4");
+                Assert.Equal("Done: 1 found", app.Text("txtProgress"));
+                Assert.Equal("2/2", app.Text("progressBar1"));
+                string row = app.Rows("listView1").Single();
+                Assert.StartsWith("list_sr_title: 127.0.0.1 | list_sr_resultlist: ", row);
+                foreach (string found in new[] { $"tcp-{TcpPeers.PortOf(tcp)}", $"udp-{agent.Port} (snmp v2)", $"udp-{agent.Port} (snmp v3)", $"udp-{upnp.Port} (upnp)" })
+                    Assert.Contains(found, row);
+                Assert.EndsWith("| list_sr_description: df719-agent", row);
+                Assert.Equal(4, row.Split(", ").Length);
+            }
+            tcp.Stop();
+        }
+
+        [Fact]
+        public void InvalidTargetIsRefusedWithItsError()
+        {
+            using (var app = new App())
+            {
+                app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 10.0.0.1/33", "click txtOK");
+                Assert.Contains("-- popup", app.Screen);
+                Assert.Equal("Invalid mask bit count", app.Text("txtError"));
+                app.Do("type txtValue 10.0.0.300");
+                Assert.Equal("", app.Text("txtError"));
+                app.Do("click txtOK");
+                Assert.NotEqual("", app.Text("txtError"));
+                app.Do("click txtCancel");
+                Assert.DoesNotContain("-- popup", app.Screen);
+                Assert.NotEqual("10.0.0.300", app.Text("txtTargetNetwork"));
+                app.Do("click txtTargetNetwork", "type txtValue 127.0.0.9", "click txtOK");
+                Assert.Equal("1 addresses", app.Text("txtTargetCount"));
+            }
+        }
+
+        [Fact]
+        public void StopEndsARunningSearch()
+        {
+            var tcp = TcpPeers.Listen();
+            using (var app = new App(inDetectorsJson: Detectors(TcpPeers.PortOf(tcp), SnmpAgent.FreeUdpPort(), SnmpAgent.FreeUdpPort())))
+            {
+                app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.0/24", "click txtOK");
+                app.Do("click fabSearch");
+                Assert.StartsWith("Checked ", app.Text("txtProgress"));
+                app.Do("click fabSearch", "wait 3.5");
+                Assert.StartsWith("Stopped: ", app.Text("txtProgress"));
+                Assert.True(int.Parse(app.Text("progressBar1").Split('/')[0]) < 254);
+                string[] rows = app.Rows("listView1");
+                Assert.Equal(rows, app.Do("wait 1").Split('\n').Where(l => l.StartsWith("listView1[")).Select(l => l.Substring(l.IndexOf("]: ") + 3).TrimEnd('\r')));
+            }
+            tcp.Stop();
         }
     }
 }
