@@ -52,6 +52,8 @@ namespace Solnedor.And.DF719.AppHelper
         public List<DFSavedInstance> SavedInstances = new List<DFSavedInstance>();
         public List<DFNetworkDevice> SavedDevices = new List<DFNetworkDevice>();
         public List<DFNetworkDevice> OpenDevices = new List<DFNetworkDevice>();
+        /// <summary>The device that the device screen shows.</summary>
+        public DFNetworkDeviceInAppSettings CurrentDevice { get; set; }
         /// <summary>The search screen's target while the app runs.</summary>
         public string SearchTarget { get; set; } = "";
 

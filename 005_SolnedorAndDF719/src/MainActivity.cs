@@ -49,6 +49,12 @@ namespace Solnedor.And.DF719
                 new DFPopoverMenu().ShowMenu(new List<string> { MenuSearch, MenuConnectionInfo, MenuAbout }, fabMenu, MenuSelected, this, Resource.Id.rootView);
             };
 
+            listView1.ItemClick += (s, e) =>
+            {
+                if (ShowState == DF719MainPageShowState.SavedDevices) DeviceActivity.Open(this, AppHelper, AppHelper.SavedDevices[e.Position]);
+                if (ShowState == DF719MainPageShowState.CurrentDevices) DeviceActivity.Open(this, AppHelper, AppHelper.OpenDevices[e.Position]);
+            };
+
             BackIntentDefaultType = typeof(MainActivity);
             Show(ShowState);
         }

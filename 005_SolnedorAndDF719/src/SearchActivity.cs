@@ -16,6 +16,7 @@ using Solnedor.And.Common;
 using Solnedor.And.DF719.AppHelper;
 using Solnedor.NS.AppFinder;
 using Solnedor.NS.DF719.AppHelper;
+using Solnedor.NS.NDE;
 using Solnedor.Prt.NetTools;
 
 namespace Solnedor.And.DF719
@@ -74,6 +75,14 @@ namespace Solnedor.And.DF719
             listView1 = FindViewById<ListView>(Resource.Id.listView1);
             adapter = new ListViewAdapter_SearchResult(this, Results, AppHelper, ((MainApplication)Application).telnetSessions);
             listView1.Adapter = adapter;
+            listView1.ItemClick += (s, e) =>
+            {
+                DFSearchResultItem vl_item = Results[e.Position];
+                DFNetworkDevice vl_device = DFNetworkDevice.FromIPAddress(IPAddress.Parse(vl_item.Title));
+                vl_device.ArpMAC = vl_item.ArpMAC;
+                vl_device.Interfaces.First().LocalEndPoints.First().DetectorInfos.AddRange(vl_item.Results);
+                DeviceActivity.Open(this, AppHelper, vl_device);
+            };
 
             FindViewById<FloatingActionButton>(Resource.Id.fabSearch).Click += (s, e) =>
             {
@@ -175,6 +184,11 @@ namespace Solnedor.And.DF719
             }
             vl_item.Results.Add(DFDetectorInfo.FromResult(inResult));
             adapter.NotifyDataSetChanged();
+        }
+
+        public static string GetMacVendor(string inMac)
+        {
+            return MacData?.GetVendor(inMac) ?? "";
         }
 
         /// <summary>

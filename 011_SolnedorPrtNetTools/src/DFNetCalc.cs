@@ -594,12 +594,14 @@ namespace Solnedor.Prt.NetTools
                          ret.ModelNumber = node["modelNumber"].InnerText;
                          ret.XmlAddress = inMSearchResult.xmlAddress;
                          return ret;
-                     });
+                     }).ConfigureAwait(false);
             }
             catch (Exception)
             {
                 // Returns the same instance, which may be partly filled if parsing stopped midway.
-                return await Task<DFUpnpHeader>.Run(() => ret);
+                // ConfigureAwait(false) here and above: ReceiveCallback blocks on this task, and it can
+                // run inline on the caller's context when the reply is already there.
+                return await Task<DFUpnpHeader>.Run(() => ret).ConfigureAwait(false);
             }
         }
 

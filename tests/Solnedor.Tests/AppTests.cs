@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Threading;
 using AndroidHost;
+using DNS.Server;
 using Xunit;
 
 namespace Solnedor.Tests
@@ -26,6 +27,8 @@ namespace Solnedor.Tests
                 File.WriteAllText(Path.Combine(Dir, "AppSettings", "DetectorSets.json"), inDetectorsJson);
             }
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Dir);
+            // Reverse lookups of a device go to a loopback DNS server, not to this machine's.
+            Environment.SetEnvironmentVariable("DF719_DNS_SERVERS", "127.0.0.21");
             host = new Host(null);
             Screen = host.Start();
         }
@@ -60,6 +63,8 @@ namespace Solnedor.Tests
         {
             host.Dispose();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", TestData.Home);
+            Environment.SetEnvironmentVariable("DF719_DNS_SERVERS", null);
+            try { Directory.Delete(Dir, true); } catch (Exception) { }
         }
     }
 
@@ -236,6 +241,87 @@ namespace Solnedor.Tests
                 Assert.True(int.Parse(app.Text("progressBar1").Split('/')[0]) < 254);
                 string[] rows = app.Rows("listView1");
                 Assert.Equal(rows, app.Do("wait 1").Split('\n').Where(l => l.StartsWith("listView1[")).Select(l => l.Substring(l.IndexOf("]: ") + 3).TrimEnd('\r')));
+            }
+            tcp.Stop();
+        }
+    
+        [Fact]
+        public void DevicePagesShowTheDevicesValues()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "df719-dev-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "a"), ".1.3.6.1.2.1.17.1.1.0 octet 02 00 00 00 00 0A\n.1.3.6.1.2.1.17.4.3.1.2.2.0.0.0.0.10 integer 5\n");
+            File.WriteAllText(Path.Combine(dir, "b"), ".1.3.6.1.2.1.17.1.1.0 octet 02 00 00 00 00 0B\n.1.3.6.1.2.1.17.4.3.1.2.2.0.0.0.0.10 integer 7\n");
+            int port = SnmpAgent.FreeUdpPort();
+            var masterFile = new MasterFile();
+            masterFile.AddPointerResourceRecord("127.0.0.1", "lab-device.test");
+            var tls = TcpPeers.ListenTls("127.0.0.1");
+            try
+            {
+                using (var dns = new DnsServer(masterFile))
+                using (var agent = new SnmpAgent("pass .1.3.6.1.2.1.17 /usr/bin/python3 $OUT/snmp-bridge.py " + Path.Combine(dir, "a"), "127.0.0.1", port))
+                using (var peer = new SnmpAgent("pass .1.3.6.1.2.1.17 /usr/bin/python3 $OUT/snmp-bridge.py " + Path.Combine(dir, "b"), "127.0.0.2", port))
+                using (var upnp = new UpnpDevice("127.0.0.1", "Lab Router", 1900))
+                using (var app = new App(inDetectorsJson: Detectors(TcpPeers.PortOf(tls), port, 1900)))
+                {
+                    dns.Listen(new System.Net.IPEndPoint(System.Net.IPAddress.Parse("127.0.0.21"), 53));
+                    app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.1", "click txtOK", "click fabSearch", "wait 3.5");
+                    app.Do("item listView1 0", "wait 5");
+                    Assert.Equal("127.0.0.1 - Info", app.Text("textHeader"));
+                    string[] info = app.Rows("listView1");
+                    Assert.StartsWith("textView31: DNS | textView101: lab-device.test (127.0.0.21)", info[2]);
+                    Assert.StartsWith($"textView31: SSL | textView101: {TcpPeers.PortOf(tls)}: device.test by DFLabs until ", info[3]);
+                    Assert.StartsWith("textView31: UPnP | textView101: Lab Router (DF Labs R-7)", info[4]);
+
+                    app.Do("click fabServices", "wait 3.5");
+                    Assert.Equal("4 services", app.Text("textStatus"));
+                    Assert.Contains(app.Rows("listView1"), r => r.StartsWith($"textView31: SNMP agent | textView101: udp-{port} (snmp v2)") || r.Contains($"udp-{port} (snmp v2)"));
+
+                    app.Do("click fabSnmp", "wait 3");
+                    Assert.Matches(@"^df719-agent: \d+ interfaces$", app.Text("textStatus"));
+                    Assert.Contains(app.Rows("listView1"), r => r.StartsWith("textView31: #1 lo | ") && r.Contains("127.0.0.1") && r.Contains("ic_network_black_24dp"));
+                    app.Do("click fabSnmpDisks", "wait 2");
+                    Assert.Contains(app.Rows("listView1"), r => r.StartsWith("textView31: Physical memory (Physical Memory) | textView101: Size/Used:"));
+
+                    app.Do("click fabSnmpFDB", "wait 6");
+                    Assert.Equal("2 switches", app.Text("textStatus"));
+                    string[] fdb = app.Rows("listView1").OrderBy(r => r).ToArray();
+                    Assert.StartsWith("textView31: 127.0.0.1::df719-agent (test-lab) | textView101: PORT #5 <- 127.0.0.1 / \t02-00-00-00-00-0A", fdb[0]);
+                    Assert.StartsWith("textView31: 127.0.0.2::df719-agent (test-lab) | textView101: UpLink #7 <- 127.0.0.1", fdb[1]);
+
+                    app.Do("click fabSave");
+                    Assert.Equal("baseline_star_black_24", app.Text("fabSave"));
+                    Assert.StartsWith("== SearchActivity", app.Do("back"));
+                    app.Do("back", "click fabCurrentDevices");
+                    Assert.StartsWith("textView31: 127.0.0.1 | textView101: ", app.Rows("listView1").Single());
+                    using (var again = app.Restart())
+                    {
+                        again.Do("click fabSavedDevices");
+                        Assert.StartsWith("label: 127.0.0.1 | description: tcp-", again.Rows("listView1").Single());
+                        Assert.Equal("127.0.0.1 - Info", (again.Do("item listView1 0"), again.Text("textHeader")).Item2);
+                        again.Do("click fabSave", "back", "click fabSavedDevices");
+                        Assert.Empty(again.Rows("listView1"));
+                    }
+                }
+            }
+            finally
+            {
+                tls.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void DeviceWithNoAgentShowsTheError()
+        {
+            var tcp = TcpPeers.Listen();
+            using (var app = new App(inDetectorsJson: Detectors(TcpPeers.PortOf(tcp), SnmpAgent.FreeUdpPort(), SnmpAgent.FreeUdpPort())))
+            {
+                app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.1", "click txtOK", "click fabSearch", "wait 3.5", "item listView1 0");
+                app.Do("click fabSnmp", "wait 9");
+                Assert.Equal("No SNMP data", app.Text("textStatus"));
+                Assert.NotEqual("", app.Text("textMessage"));
+                Assert.Empty(app.Rows("listView1"));
             }
             tcp.Stop();
         }
