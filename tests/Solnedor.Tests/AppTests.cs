@@ -47,6 +47,12 @@ namespace Solnedor.Tests
             return new App(Dir);
         }
 
+        /// <summary>Lets the app run until the condition holds on the screen, for at most inSeconds.</summary>
+        public void Until(Func<App, bool> inCondition, int inSeconds = 20)
+        {
+            for (int i = 0; i < inSeconds * 2 && !inCondition(this); i++) Do("wait 0.5");
+        }
+
         /// <summary>The text after "id Type: " on the screen, or null when the view is not shown.</summary>
         public string Text(string inId)
         {
@@ -194,7 +200,8 @@ namespace Solnedor.Tests
                 app.Do("click txtTargetNetwork", "type txtValue 127.0.0.0/30", "click txtOK");
                 Assert.Equal("127.0.0.0/30", app.Text("txtTargetNetwork"));
                 Assert.Equal("2 addresses", app.Text("txtTargetCount"));
-                app.Do("click fabSearch", "wait 4");
+                app.Do("click fabSearch");
+                app.Until(a => a.Text("txtProgress").StartsWith("Done"));
                 Assert.Equal("Done: 1 found", app.Text("txtProgress"));
                 Assert.Equal("2/2", app.Text("progressBar1"));
                 string row = app.Rows("listView1").Single();
@@ -265,25 +272,31 @@ namespace Solnedor.Tests
                 using (var app = new App(inDetectorsJson: Detectors(TcpPeers.PortOf(tls), port, 1900)))
                 {
                     dns.Listen(new System.Net.IPEndPoint(System.Net.IPAddress.Parse("127.0.0.21"), 53));
-                    app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.1", "click txtOK", "click fabSearch", "wait 3.5");
-                    app.Do("item listView1 0", "wait 5");
+                    app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.1", "click txtOK", "click fabSearch");
+                    app.Until(a => a.Text("txtProgress").StartsWith("Done"));
+                    app.Do("item listView1 0");
+                    app.Until(a => a.Rows("listView1").Length == 5 && a.Rows("listView1").Skip(2).All(r => !r.Contains("textView101 |")));
                     Assert.Equal("127.0.0.1 - Info", app.Text("textHeader"));
                     string[] info = app.Rows("listView1");
                     Assert.StartsWith("textView31: DNS | textView101: lab-device.test (127.0.0.21)", info[2]);
                     Assert.StartsWith($"textView31: SSL | textView101: {TcpPeers.PortOf(tls)}: device.test by DFLabs until ", info[3]);
                     Assert.StartsWith("textView31: UPnP | textView101: Lab Router (DF Labs R-7)", info[4]);
 
-                    app.Do("click fabServices", "wait 3.5");
+                    app.Do("click fabServices");
+                    app.Until(a => a.Text("textStatus").EndsWith(" services"));
                     Assert.Equal("4 services", app.Text("textStatus"));
                     Assert.Contains(app.Rows("listView1"), r => r.StartsWith($"textView31: SNMP agent | textView101: udp-{port} (snmp v2)") || r.Contains($"udp-{port} (snmp v2)"));
 
-                    app.Do("click fabSnmp", "wait 3");
+                    app.Do("click fabSnmp");
+                    app.Until(a => a.Text("textStatus").EndsWith(" interfaces"));
                     Assert.Matches(@"^df719-agent: \d+ interfaces$", app.Text("textStatus"));
                     Assert.Contains(app.Rows("listView1"), r => r.StartsWith("textView31: #1 lo | ") && r.Contains("127.0.0.1") && r.Contains("ic_network_black_24dp"));
-                    app.Do("click fabSnmpDisks", "wait 2");
+                    app.Do("click fabSnmpDisks");
+                    app.Until(a => a.Text("textStatus").EndsWith(" disks"));
                     Assert.Contains(app.Rows("listView1"), r => r.StartsWith("textView31: Physical memory (Physical Memory) | textView101: Size/Used:"));
 
-                    app.Do("click fabSnmpFDB", "wait 6");
+                    app.Do("click fabSnmpFDB");
+                    app.Until(a => a.Text("textStatus").EndsWith(" switches"));
                     Assert.Equal("2 switches", app.Text("textStatus"));
                     string[] fdb = app.Rows("listView1").OrderBy(r => r).ToArray();
                     Assert.StartsWith("textView31: 127.0.0.1::df719-agent (test-lab) | textView101: PORT #5 <- 127.0.0.1 / \t02-00-00-00-00-0A", fdb[0]);
@@ -317,8 +330,11 @@ namespace Solnedor.Tests
             var tcp = TcpPeers.Listen();
             using (var app = new App(inDetectorsJson: Detectors(TcpPeers.PortOf(tcp), SnmpAgent.FreeUdpPort(), SnmpAgent.FreeUdpPort())))
             {
-                app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.1", "click txtOK", "click fabSearch", "wait 3.5", "item listView1 0");
-                app.Do("click fabSnmp", "wait 9");
+                app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.1", "click txtOK", "click fabSearch");
+                app.Until(a => a.Text("txtProgress").StartsWith("Done"));
+                app.Do("item listView1 0");
+                app.Do("click fabSnmp");
+                app.Until(a => a.Text("textStatus") != "Updating");
                 Assert.Equal("No SNMP data", app.Text("textStatus"));
                 Assert.NotEqual("", app.Text("textMessage"));
                 Assert.Empty(app.Rows("listView1"));
