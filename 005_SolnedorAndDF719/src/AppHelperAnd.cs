@@ -202,6 +202,15 @@ namespace Solnedor.And.DF719.AppHelper
         /// </summary>
         public void SetSavedInstance(IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp, bool inAddCommand)
         {
+            SetSavedInstanceList(inAddress, inPort, inProtoTypeNum, inApp, inAddCommand);
+            OnSavedInstancesChanged?.Invoke();
+        }
+
+        /// <summary>Raised after SetSavedInstance.</summary>
+        public event Action OnSavedInstancesChanged;
+
+        private void SetSavedInstanceList(IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp, bool inAddCommand)
+        {
             lock (SavedInstances)
             {
                 DFSavedInstance vl_inst = SavedInstances.FirstOrDefault(aaa => aaa.AddressStr == inAddress.ToString());

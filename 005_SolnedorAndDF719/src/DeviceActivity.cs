@@ -75,6 +75,12 @@ namespace Solnedor.And.DF719
             FindViewById<FloatingActionButton>(Resource.Id.fabSnmpDisks).Click += (s, e) => Show(DF719DevicePageShowState.SnmpDisks);
             FindViewById<FloatingActionButton>(Resource.Id.fabSnmpFDB).Click += (s, e) => Show(DF719DevicePageShowState.SnmpFDB);
             FindViewById<FloatingActionButton>(Resource.Id.fabRefresh).Click += (s, e) => Update(Settings.pageState);
+            FindViewById<FloatingActionButton>(Resource.Id.fabTerminal).Click += (s, e) =>
+            {
+                // Port 23 if the device has it, else its first TCP service, else 23.
+                int vl_port = EndPoint.DetectorInfos.Where(aaa => aaa.Type == DFDetectorInfo.TypeTcp).Select(aaa => aaa.Port).OrderBy(aaa => aaa == 23 ? 0 : 1).FirstOrDefault();
+                TelnetSessionActivity.Open(this, ((MainApplication)Application).telnetSessions.GetSession(EndPoint.AddressStr, vl_port == 0 ? 23 : vl_port, DFDetectorInfo.TypeTcp, ""));
+            };
             FindViewById<FloatingActionButton>(Resource.Id.fabBack).Click += (s, e) => DoBackClick();
             fabSave = FindViewById<FloatingActionButton>(Resource.Id.fabSave);
             fabSave.Click += (s, e) => SaveOrForget();

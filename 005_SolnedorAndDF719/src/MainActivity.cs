@@ -7,9 +7,12 @@ using Android.Content;
 using Android.OS;
 using Android.Support.Design.Widget;
 using Android.Widget;
+using Solnedor.And.CL.Telnet;
 using Solnedor.And.Common;
 using Solnedor.And.DF719.AppHelper;
+using Solnedor.NS.AppFinder;
 using Solnedor.NS.DF719.AppHelper;
+using Solnedor.NS.NDE;
 
 namespace Solnedor.And.DF719
 {
@@ -51,10 +54,23 @@ namespace Solnedor.And.DF719
 
             listView1.ItemClick += (s, e) =>
             {
+                DFTelnetSessions vl_sessions = ((MainApplication)Application).telnetSessions;
+                if (ShowState == DF719MainPageShowState.Saved)
+                {
+                    DFSavedInstance vl_inst = AppHelper.SavedInstances[e.Position];
+                    DFDetectorInfo vl_det = vl_inst.DetectorInfos.First();
+                    TelnetSessionActivity.Open(this, vl_sessions.GetSession(vl_inst.AddressStr, vl_det.Port, vl_det.Type, vl_det.App));
+                }
+                if (ShowState == DF719MainPageShowState.Current) TelnetSessionActivity.Open(this, CurrentConnections[e.Position].Sessions.First());
                 if (ShowState == DF719MainPageShowState.SavedDevices) DeviceActivity.Open(this, AppHelper, AppHelper.SavedDevices[e.Position]);
                 if (ShowState == DF719MainPageShowState.CurrentDevices) DeviceActivity.Open(this, AppHelper, AppHelper.OpenDevices[e.Position]);
             };
 
+            // The current list follows the sessions as they are opened.
+            ((MainApplication)Application).telnetSessions.collection.CollectionChanged += (s, e) =>
+            {
+                if (ShowState == DF719MainPageShowState.Current) Show(ShowState);
+            };
             BackIntentDefaultType = typeof(MainActivity);
             Show(ShowState);
         }

@@ -341,5 +341,88 @@ namespace Solnedor.Tests
             }
             tcp.Stop();
         }
+    
+        [Fact]
+        public void TelnetSessionEchoesAndItsStarFollowsTheLists()
+        {
+            var received = new System.Collections.Concurrent.ConcurrentQueue<byte>();
+            var echo = TcpPeers.Serve("127.0.0.1", c =>
+            {
+                var st = c.GetStream();
+                st.Write(new byte[] { 255, 253, 24, 255, 251, 1 });
+                st.Write(System.Text.Encoding.ASCII.GetBytes("Welcome\r\n"));
+                var buf = new byte[256];
+                int n;
+                while ((n = st.Read(buf, 0, buf.Length)) > 0)
+                {
+                    foreach (byte b in buf.Take(n)) received.Enqueue(b);
+                    byte[] text = buf.Take(n).Where(b => b == 10 || b == 13 || (b >= 32 && b < 127)).ToArray();
+                    st.Write(text, 0, text.Length);
+                }
+            });
+            int port = TcpPeers.PortOf(echo);
+            string json = "{\"SelectedSetName\":\"T\",\"DetectorSets\":[{\"Name\":\"T\",\"Detectors\":[{\"Type\":0,\"Port\":" + port + "}]}]}";
+            string searchRow(App a)
+            {
+                a.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.1", "click txtOK", "click fabSearch");
+                a.Until(x => x.Text("txtProgress").StartsWith("Done"));
+                return a.Rows("listView1").Single();
+            }
+            using (var app = new App(inDetectorsJson: json))
+            {
+                Assert.DoesNotContain("list_sr_img_saved_open", searchRow(app));
+                app.Do("item listView1 0", "click fabTerminal");
+                Assert.Equal($"127.0.0.1:{port}", app.Text("textHeader"));
+                app.Do("click fabConnect");
+                app.Until(a => a.Text("textStatus") == "Connected");
+                app.Do("type editText1 hello", "click fabSend", "type editText1 world", "click fabSend");
+                app.Until(a => a.Rows("listView1").Length == 3);
+                Assert.Equal(new[] { "textView1: Welcome", "textView1: hello", "textView1: world" }, app.Rows("listView1"));
+                Assert.Equal(new byte[] { 255, 252, 24, 255, 254, 1 }, received.Take(6));
+                app.Do("click fabStar");
+                Assert.Equal("baseline_star_black_24", app.Text("fabStar"));
+                app.Do("back", "back", "back");
+                Assert.Contains($"list_sr_resultlist: tcp-{port} | list_sr_description: localhost | list_sr_img_saved_open: #FFE53935 | list_sr_img_star_white", searchRow(app));
+                app.Do("back", "click fabSaved");
+                Assert.Equal($"label: 127.0.0.1 | description: tcp-{port}", app.Rows("listView1").Single());
+                app.Do("click fabCurrent");
+                Assert.Equal($"label: 127.0.0.1 | description: (tcp-{port})", app.Rows("listView1").Single());
+                app.Do("item listView1 0", "click fabConnect");
+                Assert.Equal("Disconnected", app.Text("textStatus"));
+                app.Do("back");
+                Assert.Contains("list_sr_img_saved_open: #FF1E88E5 | list_sr_img_star_white", searchRow(app));
+                using (var again = app.Restart())
+                {
+                    again.Do("click fabSaved");
+                    Assert.Equal($"label: 127.0.0.1 | description: tcp-{port}", again.Rows("listView1").Single());
+                    again.Do("item listView1 0");
+                    Assert.Equal("baseline_star_black_24", again.Text("fabStar"));
+                    again.Do("click fabStar", "back");
+                    Assert.Empty(again.Rows("listView1"));
+                    Assert.DoesNotContain("list_sr_img_star_white", searchRow(again));
+                }
+            }
+            echo.Stop();
+        }
+
+        [Fact]
+        public void ConnectingToAClosedPortShowsTheError()
+        {
+            int port = TcpPeers.FreeTcpPort();
+            string dir = Path.Combine(Path.GetTempPath(), "df719-app-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "AppSettings"));
+            File.WriteAllText(Path.Combine(dir, "AppSettings", "SavedInstances.json"),
+                "[{\"AddressStr\":\"127.0.0.1\",\"DetectorInfos\":[{\"Type\":0,\"Port\":" + port + ",\"App\":\"\"}]}]");
+            using (var app = new App(dir))
+            {
+                app.Do("item listView1 0", "click fabConnect");
+                app.Until(a => a.Text("textStatus") != "Connecting");
+                Assert.StartsWith("Error: ", app.Text("textStatus"));
+                app.Do("back", "click fabCurrent");
+                Assert.Equal($"label: 127.0.0.1 | description: (tcp-{port})", app.Rows("listView1").Single());
+                app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.1", "click txtOK");
+                Assert.Empty(app.Rows("listView1"));
+            }
+        }
     }
 }
