@@ -25,7 +25,11 @@ namespace AndroidHost
             public readonly BlockingCollection<(SendOrPostCallback, object)> Queue = new BlockingCollection<(SendOrPostCallback, object)>();
             public Thread Thread;
             public long LastWork = DateTime.UtcNow.Ticks;
-            public override void Post(SendOrPostCallback d, object state) { Queue.Add((d, state)); }
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                // Work posted after the host has stopped is dropped, as when an app's process ends.
+                try { Queue.Add((d, state)); } catch (InvalidOperationException) { }
+            }
             public override void Send(SendOrPostCallback d, object state)
             {
                 if (Thread.CurrentThread == this.Thread) { d(state); return; }

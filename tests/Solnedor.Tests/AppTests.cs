@@ -271,7 +271,7 @@ namespace Solnedor.Tests
                 using (var upnp = new UpnpDevice("127.0.0.1", "Lab Router", 1900))
                 using (var app = new App(inDetectorsJson: Detectors(TcpPeers.PortOf(tls), port, 1900)))
                 {
-                    dns.Listen(new System.Net.IPEndPoint(System.Net.IPAddress.Parse("127.0.0.21"), 53));
+                    Peers.ListenDns(dns, "127.0.0.21");
                     app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.1", "click txtOK", "click fabSearch");
                     app.Until(a => a.Text("txtProgress").StartsWith("Done"));
                     app.Do("item listView1 0");
@@ -353,9 +353,12 @@ namespace Solnedor.Tests
                 st.Write(System.Text.Encoding.ASCII.GetBytes("Welcome\r\n"));
                 var buf = new byte[256];
                 int n;
+                bool telnet = false;
                 while ((n = st.Read(buf, 0, buf.Length)) > 0)
                 {
-                    foreach (byte b in buf.Take(n)) received.Enqueue(b);
+                    // The device screen's TLS probe connects here too; only telnet clients count.
+                    telnet = telnet || buf[0] == 255;
+                    if (telnet) foreach (byte b in buf.Take(n)) received.Enqueue(b);
                     byte[] text = buf.Take(n).Where(b => b == 10 || b == 13 || (b >= 32 && b < 127)).ToArray();
                     st.Write(text, 0, text.Length);
                 }

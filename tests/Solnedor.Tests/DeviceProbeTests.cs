@@ -40,7 +40,7 @@ namespace Solnedor.Tests
             using (var dns = new DnsServer(masterFile))
             using (var upnp = new UpnpDevice("127.0.0.30", "Lab Router", 1900))
             {
-                dns.Listen(new IPEndPoint(IPAddress.Parse("127.0.0.20"), 53));
+                Peers.ListenDns(dns, "127.0.0.20");
                 var tls = TcpPeers.ListenTls("127.0.0.30");
                 var device = DFNetworkDevice.FromIPAddress(IPAddress.Parse("127.0.0.30"));
 

@@ -114,6 +114,20 @@ namespace Solnedor.Tests
 
     public static class Peers
     {
+        /// <summary>The code under test blocks pool threads while it waits on the network; with the
+        /// test classes running side by side, more threads from the start keep peers answering in time.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void MoreThreads() { ThreadPool.SetMinThreads(64, 64); }
+
+        /// <summary>Starts the DNS server on that loopback address, port 53, and waits until it listens.</summary>
+        public static void ListenDns(DNS.Server.DnsServer inServer, string inAddress)
+        {
+            var listening = new ManualResetEventSlim();
+            inServer.Listening += (s, e) => listening.Set();
+            inServer.Listen(new IPEndPoint(IPAddress.Parse(inAddress), 53));
+            if (!listening.Wait(5000)) throw new Exception("DNS server did not start on " + inAddress);
+        }
+
         /// <summary>A peer's loop on its own thread, so a busy thread pool does not delay it.</summary>
         public static void Run(Action inLoop) { new Thread(() => inLoop()) { IsBackground = true }.Start(); }
     }
