@@ -27,8 +27,11 @@ namespace Solnedor.Tests
                 File.WriteAllText(Path.Combine(Dir, "AppSettings", "DetectorSets.json"), inDetectorsJson);
             }
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Dir);
-            // Reverse lookups of a device go to a loopback DNS server, not to this machine's.
+            // Reverse lookups of a device go to a loopback DNS server, not to this machine's, and the
+            // public address is asked of a loopback responder (a closed port unless a test starts one).
             Environment.SetEnvironmentVariable("DF719_DNS_SERVERS", "127.0.0.21");
+            if (Environment.GetEnvironmentVariable("DF719_RESPONDER_URL") == null)
+                Environment.SetEnvironmentVariable("DF719_RESPONDER_URL", "http://127.0.0.1:9/api");
             host = new Host(null);
             Screen = host.Start();
         }
@@ -70,6 +73,8 @@ namespace Solnedor.Tests
             host.Dispose();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", TestData.Home);
             Environment.SetEnvironmentVariable("DF719_DNS_SERVERS", null);
+            if (Environment.GetEnvironmentVariable("DF719_RESPONDER_URL") == "http://127.0.0.1:9/api")
+                Environment.SetEnvironmentVariable("DF719_RESPONDER_URL", null);
             try { Directory.Delete(Dir, true); } catch (Exception) { }
         }
     }
