@@ -156,7 +156,7 @@ namespace Solnedor.And.CL.Telnet
         public void Send(string inLine)
         {
             if (!connected || client == null) return;
-            byte[] vl_bytes = Encoding.UTF8.GetBytes(inLine.Replace("\xFF", "\xFF\xFF") + "\r\n");
+            byte[] vl_bytes = Encoding.UTF8.GetBytes(inLine + "\r\n");
             try
             {
                 client.GetStream().Write(vl_bytes, 0, vl_bytes.Length);

@@ -26,12 +26,11 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
         public Type Component { get; }
-        public string Action { get; }
         public Android.Net.Uri Data { get; private set; }
         public ActivityFlags Flags { get; private set; }
 
         public Intent(Context packageContext, Type type) { Component = type; }
-        public Intent(string action) { Action = action; }
+        public Intent(string action) { }
 
         public Intent AddFlags(ActivityFlags flags)
         {

@@ -77,11 +77,7 @@ namespace Android.Graphics.Drawables
 
 namespace Android.Text
 {
-    public class TextChangedEventArgs : EventArgs
-    {
-        public System.Collections.Generic.IEnumerable<char> Text { get; }
-        public TextChangedEventArgs(string inText) { Text = inText; }
-    }
+    public class TextChangedEventArgs : EventArgs { }
 }
 
 // Imported by the app with no type used; a namespace exists only with a type in it.

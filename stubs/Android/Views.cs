@@ -44,7 +44,6 @@ namespace Android.Views
         public class LayoutParams
         {
             public int Width { get; set; } = -1;
-            public int Height { get; set; } = -2;
         }
 
         public List<View> Children { get; } = new List<View>();
@@ -147,7 +146,7 @@ namespace Android.Widget
             set
             {
                 text = value ?? "";
-                TextChanged?.Invoke(this, new Android.Text.TextChangedEventArgs(text));
+                TextChanged?.Invoke(this, new Android.Text.TextChangedEventArgs());
             }
         }
 
@@ -191,13 +190,12 @@ namespace Android.Widget
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
     {
-        /// <summary>Raised by NotifyDataSetChanged, for the host to redraw.</summary>
-        public event EventHandler DataSetChanged;
         public abstract int Count { get; }
         public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
-        public void NotifyDataSetChanged() { DataSetChanged?.Invoke(this, EventArgs.Empty); }
+        /// <summary>The host draws every list anew after each command, so there is nothing to do here.</summary>
+        public void NotifyDataSetChanged() { }
     }
 
     public class ArrayAdapter<T> : BaseAdapter
