@@ -315,7 +315,9 @@ namespace Solnedor.Tests
                     using (var again = app.Restart())
                     {
                         again.Do("click fabSavedDevices");
-                        Assert.StartsWith("label: 127.0.0.1 | description: tcp-", again.Rows("listView1").Single());
+                        string saved = again.Rows("listView1").Single();
+                        Assert.StartsWith("label: 127.0.0.1 | description: ", saved);
+                        Assert.Contains($"tcp-{TcpPeers.PortOf(tls)}", saved);
                         Assert.Equal("127.0.0.1 - Info", (again.Do("item listView1 0"), again.Text("textHeader")).Item2);
                         again.Do("click fabSave", "back", "click fabSavedDevices");
                         Assert.Empty(again.Rows("listView1"));
