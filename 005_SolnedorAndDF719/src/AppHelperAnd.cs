@@ -127,6 +127,14 @@ namespace Solnedor.And.DF719.AppHelper
             return SelectedSetName;
         }
 
+        /// <summary>
+        /// The enabled detectors of the selected set: what a search runs.
+        /// </summary>
+        public List<DFDetectorInfo> GetEnabledDetectors()
+        {
+            return DetectorSets.First(aaa => aaa.Name == SelectedSetName).Detectors.Where(aaa => aaa.Enabled).ToList();
+        }
+
         public void SaveDetectorSets()
         {
             Save(DetectorsFile, new DetectorSettings() { SelectedSetName = SelectedSetName, DetectorSets = DetectorSets });

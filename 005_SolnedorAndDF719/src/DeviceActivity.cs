@@ -174,7 +174,7 @@ namespace Solnedor.And.DF719
         {
             Device.searcher?.Stop();
             EndPoint.DetectorInfos.Clear();
-            List<DFDetectorInfo> vl_detectors = AppHelper.DetectorSets.First(aaa => aaa.Name == AppHelper.GetSelectedSetName()).Detectors.Where(aaa => aaa.Enabled).ToList();
+            List<DFDetectorInfo> vl_detectors = AppHelper.GetEnabledDetectors();
             DF719BatchAppSearcher vl_searcher = new DF719BatchAppSearcher(new List<IPAddress> { IPAddress.Parse(EndPoint.AddressStr) }, vl_detectors);
             Device.searcher = vl_searcher;
             vl_searcher.OnCheckCompleted += (r) => CurrentSyncContext.Post(_ => EndPoint.DetectorInfos.Add(DFDetectorInfo.FromResult(r)), null);

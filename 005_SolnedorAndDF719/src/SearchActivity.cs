@@ -131,7 +131,7 @@ namespace Solnedor.And.DF719
         private void StartSearch()
         {
             List<IPAddress> vl_targets = DFNetCalc.GetIPAddrList(GetTargetSubnet(AppHelper.SearchTarget), false, MaxTargets);
-            List<DFDetectorInfo> vl_detectors = AppHelper.DetectorSets.First(aaa => aaa.Name == AppHelper.GetSelectedSetName()).Detectors.Where(aaa => aaa.Enabled).ToList();
+            List<DFDetectorInfo> vl_detectors = AppHelper.GetEnabledDetectors();
             Results.Clear();
             adapter.NotifyDataSetChanged();
             progressBar1.Max = vl_targets.Count;
