@@ -185,7 +185,15 @@ namespace Solnedor.And.DF719.AppHelper
         #region .: Saved instances and devices :.
         public bool SavedDevicesAddressExists(List<DFNetworkDevice> inDevices, string inAddress)
         {
-            return inDevices.Any(aaa => aaa.Interfaces.Any(bbb => bbb.LocalEndPoints.Any(ccc => ccc.AddressStr == inAddress)));
+            return FindDevice(inDevices, inAddress) != null;
+        }
+
+        /// <summary>
+        /// The device of the list that has the address on one of its interfaces, or null.
+        /// </summary>
+        public DFNetworkDevice FindDevice(List<DFNetworkDevice> inDevices, string inAddress)
+        {
+            return inDevices.FirstOrDefault(aaa => aaa.Interfaces.Any(bbb => bbb.LocalEndPoints.Any(ccc => ccc.AddressStr == inAddress)));
         }
 
         public bool GetSavedInstanceAddressExists(string inAddress)

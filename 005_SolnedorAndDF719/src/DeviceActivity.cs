@@ -50,7 +50,7 @@ namespace Solnedor.And.DF719
         public static void Open(Activity inFrom, AppHelperAnd inAppHelper, DFNetworkDevice inDevice)
         {
             string vl_addr = inDevice.Interfaces.First().LocalEndPoints.First().AddressStr;
-            DFNetworkDevice vl_open = inAppHelper.OpenDevices.FirstOrDefault(aaa => aaa.Interfaces.First().LocalEndPoints.First().AddressStr == vl_addr);
+            DFNetworkDevice vl_open = inAppHelper.FindDevice(inAppHelper.OpenDevices, vl_addr);
             if (vl_open == null) inAppHelper.OpenDevices.Add(vl_open = inDevice);
             inAppHelper.CurrentDevice = new DFNetworkDeviceInAppSettings(vl_open);
             inFrom.StartActivity(new Intent(inFrom, typeof(DeviceActivity)));
@@ -286,8 +286,9 @@ namespace Solnedor.And.DF719
         private void SaveOrForget()
         {
             string vl_addr = EndPoint.AddressStr;
-            if (AppHelper.SavedDevicesAddressExists(AppHelper.SavedDevices, vl_addr))
-                AppHelper.SavedDevices.RemoveAll(aaa => aaa.Interfaces.Any(bbb => bbb.LocalEndPoints.Any(ccc => ccc.AddressStr == vl_addr)));
+            DFNetworkDevice vl_saved = AppHelper.FindDevice(AppHelper.SavedDevices, vl_addr);
+            if (vl_saved != null)
+                AppHelper.SavedDevices.Remove(vl_saved);
             else
             {
                 DFNetworkDevice vl_copy = DFNetworkDevice.FromIPAddress(IPAddress.Parse(vl_addr));
