@@ -593,7 +593,8 @@ namespace Solnedor.And.DF719
                     // Min over nullable DateTime skips null values, so entries without a
                     // certificate or NotAfter are ignored. If no entry has a date, or the device
                     // is null, the result is null and no icon is shown.
-                    var certexpitreWarn = _device?.SslInfoResults.Min((aaa) => aaa?.Cert?.NotAfter);
+                    DateTime? certexpitreWarn = null;
+                    if (_device != null) lock (_device.SslInfoResults) certexpitreWarn = _device.SslInfoResults.Min((aaa) => aaa?.Cert?.NotAfter);
                     if (certexpitreWarn.HasValue)
                         if (certexpitreWarn < DateTime.Now)
                         {

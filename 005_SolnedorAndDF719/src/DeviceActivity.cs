@@ -162,11 +162,16 @@ namespace Solnedor.And.DF719
             InfoItems.Clear();
             InfoItems.Add(new DFSimpleListItem2("Address", EndPoint.AddressStr));
             InfoItems.Add(new DFSimpleListItem2("MAC", Device.ArpMAC == "" ? "unknown" : Device.ArpMAC + " " + SearchActivity.GetMacVendor(Device.ArpMAC)));
-            InfoItems.Add(new DFSimpleListItem2("DNS", string.Join(", ", Device.DnsInfoResults.ToList().Select(aaa => aaa.ReversDnsName + " (" + aaa.DnsServerAddress + ")"))));
-            InfoItems.Add(new DFSimpleListItem2("SSL", string.Join(", ", Device.SslInfoResults.ToList().Select(aaa => aaa.Port + ": " +
+            InfoItems.Add(new DFSimpleListItem2("DNS", string.Join(", ", Copy(Device.DnsInfoResults).Select(aaa => aaa.ReversDnsName + " (" + aaa.DnsServerAddress + ")"))));
+            InfoItems.Add(new DFSimpleListItem2("SSL", string.Join(", ", Copy(Device.SslInfoResults).Select(aaa => aaa.Port + ": " +
                 (aaa.Cert == null ? "no certificate" : string.Join(" ", aaa.CommonNames) + " by " + aaa.IssuedBy + " until " + aaa.Cert.NotAfter.ToString("yyyy-MM-dd"))))));
-            InfoItems.Add(new DFSimpleListItem2("UPnP", string.Join(", ", Device.UpnpHeaders.ToList().Select(aaa => aaa.FName + " (" + aaa.Vendor + " " + aaa.ModelNumber + ")"))));
+            InfoItems.Add(new DFSimpleListItem2("UPnP", string.Join(", ", Copy(Device.UpnpHeaders).Select(aaa => aaa.FName + " (" + aaa.Vendor + " " + aaa.ModelNumber + ")"))));
         }
+
+        /// <summary>
+        /// A copy of one of the device's result lists, taken under the lock its lookups add under.
+        /// </summary>
+        private static List<T> Copy<T>(List<T> inList) { lock (inList) return inList.ToList(); }
         #endregion
 
         #region .: Services :.

@@ -71,8 +71,8 @@ namespace Solnedor.NS.NDE
                         {
                             DFNetworkDeviceDnsInfoResult vl_ret = result.Result.Result;
                             // Results are added as each lookup finishes, so their order is not the
-                            // loop order.
-                            DnsInfoResults.Add(vl_ret);
+                            // loop order; lookups finish side by side, so the list is locked for each add.
+                            lock (DnsInfoResults) DnsInfoResults.Add(vl_ret);
                             if (OnUpdateInfoAir != null) OnUpdateInfoAir(DFNetworkDeviceUpdateInfoType.DnsInfo, vl_ret);
                         });
                         vl_tsks.Add(vl_tsk);
@@ -150,7 +150,7 @@ namespace Solnedor.NS.NDE
                         .ContinueWith((result) =>
                         {
                             DFNetworkDeviceSslInfoResult vl_ret = result.Result.Result;
-                            SslInfoResults.Add(vl_ret);
+                            lock (SslInfoResults) SslInfoResults.Add(vl_ret);
                             if (OnUpdateInfoAir != null) OnUpdateInfoAir(DFNetworkDeviceUpdateInfoType.SslInfo, vl_ret);
                         });
 
@@ -192,7 +192,7 @@ namespace Solnedor.NS.NDE
                     {
                         // A null header is not stored but is still reported through the update
                         // event.
-                        if (result.Result != null) UpnpHeaders.Add(result.Result);
+                        if (result.Result != null) lock (UpnpHeaders) UpnpHeaders.Add(result.Result);
                         if (OnUpdateInfoAir != null) OnUpdateInfoAir(DFNetworkDeviceUpdateInfoType.Upnp, result.Result);
                     });
                     vl_tsks.Add(vl_tsk);

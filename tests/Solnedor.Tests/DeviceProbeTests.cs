@@ -33,34 +33,44 @@ namespace Solnedor.Tests
         }
 
         [Fact]
-        public void DeviceGetsDnsSslAndUpnpInfo()
+        public void DeviceGetsDnsSslAndUpnpInfoFromEachAddress()
         {
+            // Ten addresses, so that lookups finish side by side and each must still land in its list.
+            string[] addresses = Enumerable.Range(30, 10).Select(i => "127.0.0." + i).ToArray();
             var masterFile = new MasterFile();
-            masterFile.AddPointerResourceRecord("127.0.0.30", "router.test");
+            foreach (string a in addresses) masterFile.AddPointerResourceRecord(a, "host" + a.Substring(8) + ".test");
+            var upnps = addresses.Select(a => new UpnpDevice(a, "Lab Router", 1900)).ToList();
             using (var dns = new DnsServer(masterFile))
-            using (var upnp = new UpnpDevice("127.0.0.30", "Lab Router", 1900))
             {
                 Peers.ListenDns(dns, "127.0.0.20");
                 var tls = TcpPeers.ListenTls("127.0.0.30");
                 var device = DFNetworkDevice.FromIPAddress(IPAddress.Parse("127.0.0.30"));
+                foreach (string a in addresses.Skip(1)) device.Interfaces[0].LocalEndPoints.Add(new DFSavedInstance { AddressStr = a });
+                var air = Enumerable.Repeat("air ", 10);
 
-                Assert.Equal(new[] { "air DnsInfo", "completed DnsInfo" },
-                    Update(device, () => device.UpdateDnsInfo(new List<IPAddress> { IPAddress.Parse("127.0.0.20") })));
-                Assert.Equal("router.test", device.DnsInfoResults.Single().ReversDnsName);
+                for (int run = 0; run < 3; run++)
+                {
+                    Assert.Equal(air.Select(e => e + "DnsInfo").Append("completed DnsInfo"),
+                        Update(device, () => device.UpdateDnsInfo(new List<IPAddress> { IPAddress.Parse("127.0.0.20") })));
+                    Assert.Equal(addresses.Select(a => "host" + a.Substring(8) + ".test"), device.DnsInfoResults.Select(r => r.ReversDnsName).OrderBy(n => n));
 
-                Assert.Equal(new[] { "air SslInfo", "completed SslInfo" },
-                    Update(device, () => device.UpdateSslInfo(new List<int> { TcpPeers.PortOf(tls) })));
-                DFNetworkDeviceSslInfoResult ssl = device.SslInfoResults.Single();
-                Assert.Equal(new[] { "device.test" }, ssl.CommonNames);
-                Assert.Equal("DFLabs", ssl.IssuedBy);
-                Assert.Equal("DFLabs", ssl.IssuedTo);
-                Assert.True(ssl.sslPolicyErrors.HasFlag(SslPolicyErrors.RemoteCertificateChainErrors));
+                    Assert.Equal(air.Select(e => e + "SslInfo").Append("completed SslInfo"),
+                        Update(device, () => device.UpdateSslInfo(new List<int> { TcpPeers.PortOf(tls) })));
+                    Assert.Equal(10, device.SslInfoResults.Count);
+                    DFNetworkDeviceSslInfoResult ssl = device.SslInfoResults.Single(r => r.Cert != null);
+                    Assert.Equal(new[] { "device.test" }, ssl.CommonNames);
+                    Assert.Equal("DFLabs", ssl.IssuedBy);
+                    Assert.Equal("DFLabs", ssl.IssuedTo);
+                    Assert.True(ssl.sslPolicyErrors.HasFlag(SslPolicyErrors.RemoteCertificateChainErrors));
 
-                Assert.Equal(new[] { "air Upnp", "completed Upnp" }, Update(device, () => device.UpdateUpnpHeaders()));
-                DFUpnpHeader h = device.UpnpHeaders.Single();
-                Assert.Equal(("Lab Router", "DF Labs", "R-7"), (h.FName, h.Vendor, h.ModelNumber));
+                    Assert.Equal(air.Select(e => e + "Upnp").Append("completed Upnp"), Update(device, () => device.UpdateUpnpHeaders()));
+                    Assert.Equal(10, device.UpnpHeaders.Count);
+                    DFUpnpHeader h = device.UpnpHeaders[0];
+                    Assert.Equal(("Lab Router", "DF Labs", "R-7"), (h.FName, h.Vendor, h.ModelNumber));
+                }
                 tls.Stop();
             }
+            upnps.ForEach(u => u.Dispose());
         }
 
         [Fact]
