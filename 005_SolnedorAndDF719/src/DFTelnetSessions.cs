@@ -199,7 +199,7 @@ namespace Solnedor.And.CL.Telnet
                     if (vl_cmd == WILL) vl_reply.AddRange(new[] { IAC, DONT, vl_opt });
                 }
                 else if (vl_cmd == SB)
-                    while (i + 1 < inCount && !(inBuf[i] == IAC && inBuf[i + 1] == SE)) i++;
+                    while (i + 1 < inCount && !(inBuf[i - 1] == IAC && inBuf[i] == SE)) i++;
             }
             if (vl_reply.Count > 0) inStream.Write(vl_reply.ToArray(), 0, vl_reply.Count);
             return Encoding.UTF8.GetString(vl_text.ToArray());

@@ -356,7 +356,7 @@ namespace Solnedor.Tests
             var echo = TcpPeers.Serve("127.0.0.1", c =>
             {
                 var st = c.GetStream();
-                st.Write(new byte[] { 255, 253, 24, 255, 251, 1 });
+                st.Write(new byte[] { 255, 253, 24, 255, 251, 1, 255, 250, 24, 1, 255, 240 });
                 st.Write(System.Text.Encoding.ASCII.GetBytes("Welcome\r\n"));
                 var buf = new byte[256];
                 int n;
