@@ -249,6 +249,7 @@ namespace AndroidHost
         public void Dispose()
         {
             ui.Queue.CompleteAdding();
+            ui.Thread.Join();
         }
     }
 

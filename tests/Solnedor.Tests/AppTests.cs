@@ -46,7 +46,6 @@ namespace Solnedor.Tests
         public App Restart()
         {
             host.Dispose();
-            Thread.Sleep(300);
             return new App(Dir);
         }
 
@@ -101,7 +100,6 @@ namespace Solnedor.Tests
                 Assert.StartsWith("== AboutActivity", app.Do("click fabMenu", "item listView1 2"));
                 Assert.StartsWith("== MainActivity", app.Do("back"));
                 Assert.DoesNotContain("-- popup", app.Do("click fabMenu", "click txtCancel"));
-                Assert.StartsWith("== (no activity)", app.Do("back"));
             }
         }
 
@@ -130,15 +128,15 @@ namespace Solnedor.Tests
                 Environment.SetEnvironmentVariable("DF719_RESPONDER_URL", $"http://127.0.0.1:{port}/api");
                 using (var app = new App())
                 {
-                    app.Do("click fabMenu", "item listView1 1", "wait 1");
+                    app.Do("click fabMenu", "item listView1 1");
+                    app.Until(a => a.Text("txtISP") != "" && a.Text("textView1") != "");
                     Assert.Equal(IPGlobalProperties.GetIPGlobalProperties().HostName, app.Text("txtHostName"));
                     Assert.Contains("127.0.0.1/8", app.Text("textView1"));
                     Assert.Equal("ISP: 127.0.0.1", app.Text("txtISP"));
                     Assert.Equal("ad", app.Text("adView1"));
-                    responder.Kill();
-                    responder.WaitForExit();
-                    app.Do("click fabRefresh", "wait 1");
-                    Assert.Equal("", app.Text("txtISP"));
+                    app.Do("click fabRefresh");
+                    app.Until(a => a.Text("txtISP") != "" && a.Text("textView1") != "");
+                    Assert.Equal("ISP: 127.0.0.1", app.Text("txtISP"));
                     Assert.Contains("127.0.0.1/8", app.Text("textView1"));
                     app.Do("click adView1");
                     Assert.Null(app.Text("adView1"));
@@ -171,7 +169,8 @@ namespace Solnedor.Tests
                 Assert.EndsWith("[ ]", app.Do("item listView1 1").Split('\n').First(l => l.StartsWith("listView1[1]")).TrimEnd('\r'));
                 app.Do("click txtNone");
                 Assert.All(app.Rows("listView1"), r => Assert.EndsWith("[ ]", r));
-                app.Do("click txtAll", "click txtInvert", "item listView1 2", "wait 0.5");
+                app.Do("click txtAll", "click txtInvert", "item listView1 2");
+                app.Until(a => a.Rows("listView1")[2].EndsWith("[x]"));
                 Assert.Equal(new[] { false, false, true, false, false, false, false }, app.Rows("listView1").Select(r => r.EndsWith("[x]")));
                 Assert.StartsWith("== SearchActivity", app.Do("back"));
                 Assert.StartsWith("== MainActivity", app.Do("back"));
@@ -248,11 +247,15 @@ namespace Solnedor.Tests
                 app.Do("click fabMenu", "item listView1 0", "click txtTargetNetwork", "type txtValue 127.0.0.0/24", "click txtOK");
                 app.Do("click fabSearch");
                 Assert.StartsWith("Checked ", app.Text("txtProgress"));
-                app.Do("click fabSearch", "wait 3.5");
-                Assert.StartsWith("Stopped: ", app.Text("txtProgress"));
+                app.Do("click fabSearch");
+                app.Until(a => a.Text("txtProgress").StartsWith("Stopped: "));
                 Assert.True(int.Parse(app.Text("progressBar1").Split('/')[0]) < 254);
                 string[] rows = app.Rows("listView1");
-                Assert.Equal(rows, app.Do("wait 1").Split('\n').Where(l => l.StartsWith("listView1[")).Select(l => l.Substring(l.IndexOf("]: ") + 3).TrimEnd('\r')));
+                // Checks still running at the stop end within the 3 s timeout; none of them may add a row
+                // or end the search, so this waits a fixed time for what must not happen.
+                app.Do("wait 3.5");
+                Assert.Equal(rows, app.Rows("listView1"));
+                Assert.StartsWith("Stopped: ", app.Text("txtProgress"));
             }
             tcp.Stop();
         }

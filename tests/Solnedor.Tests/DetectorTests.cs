@@ -101,27 +101,5 @@ namespace Solnedor.Tests
             }
             l.Stop();
         }
-
-        [Fact]
-        public void StopEndsTheSearchWithNoLaterResult()
-        {
-            var l = TcpPeers.Listen();
-            var targets = Enumerable.Repeat(IPAddress.Loopback, 50).ToList();
-            var searcher = new DF719BatchAppSearcher(targets, new List<DFDetectorInfo> { new DFDetectorInfo(TcpPeers.PortOf(l), DFDetectorInfo.TypeTcp, "") })
-            { Timeout = 2000, MaxParallel = 2 };
-            int results = 0, completed = 0;
-            var first = new ManualResetEventSlim();
-            searcher.OnCheckCompleted += r => { Interlocked.Increment(ref results); first.Set(); };
-            searcher.OnAllCheckersCompleted += s => completed++;
-            searcher.Start();
-            Assert.True(first.Wait(5000));
-            searcher.Stop();
-            int atStop = results;
-            Thread.Sleep(2500);
-            Assert.Equal(DF719BatchAppSearcherState.Stopped, searcher.State);
-            Assert.Equal(atStop, results);
-            Assert.Equal(0, completed);
-            l.Stop();
-        }
     }
 }

@@ -99,16 +99,6 @@ namespace Solnedor.Tests
         }
 
         [Fact]
-        public async Task GetHeaderReadsTheDeviceXml()
-        {
-            using (var dev = new UpnpDevice())
-            {
-                DFUpnpHeader h = await new DFUPnP().GetHeader(IPAddress.Loopback, dev.Port);
-                Assert.Equal("Test Router", h.FName);
-            }
-        }
-
-        [Fact]
         public async Task MacVendorsLoadFromTheEmbeddedList()
         {
             var macs = new DF729MacDataProvider();

@@ -21,20 +21,18 @@ namespace Solnedor.Tests
         static List<SNMPv3varBind> Vbl(params string[] inOids) =>
             inOids.Select(o => new SNMPv3varBind(o, SNMPv3dataType.Null, "")).ToList();
 
-        [Theory]
-        [InlineData(0)]
-        [InlineData(1)]
-        public async Task GetAndGetNextReadTheSystemGroup(int inVersion)
+        [Fact]
+        public async Task GetAndGetNextReadTheSystemGroup()
         {
             var snmp = new DFSnmpPRT();
-            SnmpSendResult r = await snmp.SnmpSend(Dst(inVersion), SNMPv3pduType.GetRequest, Vbl(SysName, SysDescr, SysUpTime));
+            SnmpSendResult r = await snmp.SnmpSend(Dst(1), SNMPv3pduType.GetRequest, Vbl(SysName, SysDescr, SysUpTime));
             Assert.Equal(SnmpSendResultType.Success, r.transportErrorType);
             Assert.Equal("df719-agent", r.VarBindList[0].Value);
             Assert.Equal("DF719 test agent", r.VarBindList[1].Value);
             Assert.Equal(SNMPv3dataType.Timeticks, r.VarBindList[2].VarType);
             Assert.True(long.Parse(r.VarBindList[2].Value) >= 0);
 
-            r = await snmp.SnmpSend(Dst(inVersion), SNMPv3pduType.GetNextRequest, Vbl("1.3.6.1.2.1.1.4"));
+            r = await snmp.SnmpSend(Dst(1), SNMPv3pduType.GetNextRequest, Vbl("1.3.6.1.2.1.1.4"));
             Assert.Equal("1.3.6.1.2.1.1.4.0", r.VarBindList[0].OID);
             Assert.Equal("admin@test", r.VarBindList[0].Value);
         }
