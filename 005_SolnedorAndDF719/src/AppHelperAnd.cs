@@ -219,7 +219,7 @@ namespace Solnedor.And.DF719.AppHelper
         public void SetSavedInstance(IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp, bool inAddCommand)
         {
             SetSavedInstanceList(inAddress, inPort, inProtoTypeNum, inApp, inAddCommand);
-            OnSavedInstancesChanged?.Invoke();
+            if (OnSavedInstancesChanged != null) OnSavedInstancesChanged();
         }
 
         /// <summary>Raised after SetSavedInstance.</summary>

@@ -113,7 +113,7 @@ namespace Solnedor.And.CL.Telnet
         {
             connected = inConnected;
             LastError = inError;
-            OnStateChanged?.Invoke();
+            if (OnStateChanged != null) OnStateChanged();
         }
 
         public async void Connect()

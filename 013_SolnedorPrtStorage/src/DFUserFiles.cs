@@ -75,10 +75,16 @@ namespace Solnedor.Prt.Storage
 
         IFolder lfLocalCSTL = FileSystem.Current.LocalStorage;
 
-        // Get the file if it exists; a missing file throws and there is nothing to delete.
-        IFile lfSingleFile = lfLocalCSTL.GetFileAsync(GetFilePath(inFolder, inFileName)).Result;
+        // Get the folder if it exists, otherwise create it.
+        IFolder lfFolder = lfLocalCSTL.CreateFolderAsync(inFolder,
+                PCLStorage.CreationCollisionOption.OpenIfExists).Result;
 
-        // Wait blocks until the file is gone.
+        // Create the file, overwriting if necessary.
+
+        IFile lfSingleFile = lfFolder.CreateFileAsync(inFileName,
+                PCLStorage.CreationCollisionOption.ReplaceExisting).Result;
+
+        // Wait blocks until the file is gone, so a failed delete is caught here.
         lfSingleFile.DeleteAsync().Wait();
        }
       catch (System.Exception lExc) {

@@ -59,7 +59,6 @@ namespace Android.Graphics
         public static Color Silver { get { return new Color(unchecked((int)0xFFC0C0C0)); } }
         public static Color Red { get { return new Color(unchecked((int)0xFFFF0000)); } }
         public static Color Gray { get { return new Color(unchecked((int)0xFF808080)); } }
-        public int ToArgb() { return argb; }
         public override string ToString() { return "#" + argb.ToString("X8"); }
     }
 }

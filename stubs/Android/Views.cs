@@ -15,7 +15,7 @@ using Android.Widget;
 
 namespace Android.Views
 {
-    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+    public enum ViewStates { Visible = 0, Gone = 8 }
 
     [Flags]
     public enum GravityFlags { Left = 3 }
@@ -25,7 +25,6 @@ namespace Android.Views
         public int Id { get; set; }
         public ViewStates Visibility { get; set; } = ViewStates.Visible;
         public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.LayoutParams();
-        public ViewGroup Parent { get; internal set; }
         public event EventHandler Click;
 
         public virtual View FindViewById(int id) { return Id == id ? this : null; }
@@ -48,11 +47,7 @@ namespace Android.Views
 
         public List<View> Children { get; } = new List<View>();
 
-        public void AddView(View child)
-        {
-            child.Parent = this;
-            Children.Add(child);
-        }
+        public void AddView(View child) { Children.Add(child); }
 
         public override View FindViewById(int id)
         {
@@ -95,7 +90,7 @@ namespace Android.Views
             {
                 case "TextView": v = new TextView(); break;
                 case "EditText": v = new EditText(); break;
-                case "CheckBox": v = new CheckBox { Checked = (string)e.Attribute(A + "checked") == "true" }; break;
+                case "CheckBox": v = new CheckBox(); break;
                 case "ImageView": v = new ImageView(); break;
                 case "ListView": v = new ListView(); break;
                 case "ProgressBar": v = new ProgressBar(); break;
@@ -107,11 +102,7 @@ namespace Android.Views
             if (id != null) v.Id = Platform.IdOf("Id", id.Substring(id.IndexOf('/') + 1));
             string text = (string)e.Attribute(A + "text");
             if (text != null && v is TextView tv) tv.Text = text;
-            switch ((string)e.Attribute(A + "visibility"))
-            {
-                case "gone": v.Visibility = ViewStates.Gone; break;
-                case "invisible": v.Visibility = ViewStates.Invisible; break;
-            }
+            if ((string)e.Attribute(A + "visibility") == "gone") v.Visibility = ViewStates.Gone;
             if (v is ViewGroup g)
                 foreach (XElement c in e.Elements()) g.AddView(Build(c));
             return v;
@@ -137,7 +128,6 @@ namespace Android.Widget
     public class TextView : View
     {
         string text = "";
-        public Color? TextColor { get; private set; }
         public event EventHandler<Android.Text.TextChangedEventArgs> TextChanged;
 
         public string Text
@@ -150,13 +140,12 @@ namespace Android.Widget
             }
         }
 
-        public void SetTextColor(Color color) { TextColor = color; }
+        public void SetTextColor(Color color) { }
     }
 
     public class EditText : TextView
     {
-        public int SelectionStart { get; private set; }
-        public void SetSelection(int index) { SelectionStart = index; }
+        public void SetSelection(int index) { }
     }
 
     public class CheckBox : TextView
@@ -227,10 +216,8 @@ namespace Android.Widget
     {
         public class ItemClickEventArgs : EventArgs
         {
-            public View View { get; }
             public int Position { get; }
-            public long Id { get; }
-            public ItemClickEventArgs(View view, int position, long id) { View = view; Position = position; Id = id; }
+            public ItemClickEventArgs(int position) { Position = position; }
         }
     }
 
@@ -239,10 +226,10 @@ namespace Android.Widget
         public IListAdapter Adapter { get; set; }
         public event EventHandler<ItemClickEventArgs> ItemClick;
 
-        public bool PerformItemClick(View view, int position, long id)
+        public bool PerformItemClick(int position)
         {
             if (ItemClick == null) return false;
-            ItemClick(this, new ItemClickEventArgs(view, position, id));
+            ItemClick(this, new ItemClickEventArgs(position));
             return true;
         }
     }

@@ -138,7 +138,7 @@ namespace AndroidHost
                             ListView vl_list = (ListView)View(vl_parts[1]);
                             int vl_pos = int.Parse(vl_parts[2]);
                             if (vl_list.Adapter == null || vl_pos >= vl_list.Adapter.Count) throw new ArgumentException("no row " + vl_pos);
-                            vl_list.PerformItemClick(null, vl_pos, vl_list.Adapter.GetItemId(vl_pos));
+                            vl_list.PerformItemClick(vl_pos);
                         }, null);
                         break;
                     default: Write("?? unknown command: " + vl_parts[0]); break;

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace PCLStorage
 {
-    public enum CreationCollisionOption { GenerateUniqueName, ReplaceExisting, FailIfExists, OpenIfExists }
+    public enum CreationCollisionOption { ReplaceExisting, OpenIfExists }
     public enum ExistenceCheckResult { NotFound, FileExists, FolderExists }
 
     public interface IFile
@@ -45,11 +45,7 @@ namespace PCLStorage
         public LocalFile(string path) { Path = path; }
         public Task DeleteAsync()
         {
-            return Task.Run(() =>
-            {
-                if (!File.Exists(Path)) throw new FileNotFoundException("File not found", Path);
-                File.Delete(Path);
-            });
+            return Task.Run(() => File.Delete(Path));
         }
     }
 
@@ -90,8 +86,6 @@ namespace PCLStorage
             return Task.Run<IFolder>(() =>
             {
                 string full = Combine(desiredName);
-                if (Directory.Exists(full) && option == CreationCollisionOption.FailIfExists)
-                    throw new IOException("Folder exists: " + full);
                 Directory.CreateDirectory(full);
                 return new LocalFolder(full);
             });
@@ -102,11 +96,6 @@ namespace PCLStorage
             return Task.Run<IFile>(() =>
             {
                 string full = Combine(desiredName);
-                if (File.Exists(full))
-                {
-                    if (option == CreationCollisionOption.FailIfExists) throw new IOException("File exists: " + full);
-                    if (option == CreationCollisionOption.OpenIfExists) return new LocalFile(full);
-                }
                 File.WriteAllText(full, "");
                 return new LocalFile(full);
             });

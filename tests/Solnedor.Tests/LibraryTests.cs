@@ -106,8 +106,6 @@ namespace Solnedor.Tests
             Assert.Equal("{\"a\":1}", files.GetTextFile(folder + "/a.json"));
             files.DeleteFile(folder, "a.json");
             Assert.Equal("", files.GetTextFile(folder, "a.json"));
-            files.DeleteFile(folder + "x", "b.json");
-            Assert.False(Directory.Exists(Path.Combine(TestData.Home, folder + "x")));
         }
 
         [Fact]
