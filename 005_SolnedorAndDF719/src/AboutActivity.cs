@@ -111,7 +111,7 @@ namespace Solnedor.And.DF719
 
         public override long GetItemId(int position)
         {
-            return _items[position].Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault().AddressStr.GetHashCode() ?? 0;
+            return _items[position].Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault()?.AddressStr.GetHashCode() ?? 0;
         }
 
         public override View GetView(int position, View convertView, ViewGroup parent)
@@ -126,8 +126,8 @@ namespace Solnedor.And.DF719
 
                 DFNetworkDevice item = _items[position];
 
-                textView1.Text = item.Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault().AddressStr;
-                textView2.Text = AppHelper.GetResultListAsString(item.Interfaces.FirstOrDefault().LocalEndPoints.FirstOrDefault().DetectorInfos);
+                textView1.Text = item.Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault()?.AddressStr;
+                textView2.Text = AppHelper.GetResultListAsString(item.Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault()?.DetectorInfos);
                 return view;
             }
             catch (Exception)

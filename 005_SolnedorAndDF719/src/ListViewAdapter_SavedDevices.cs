@@ -14,6 +14,7 @@ using Android.Widget;
 using Android.Support.V4.Graphics.Drawable;
 using Android.Graphics;
 using Solnedor.NS.NDE;
+using Solnedor.NS.AppFinder;
 using Solnedor.NS.DF719.AppHelper;
 using Solnedor.And.DF719.AppHelper;
 
@@ -57,8 +58,8 @@ namespace Solnedor.And.DF719
         public override long GetItemId(int position)
         {
             // Id comes from the address string's hash, so two rows with the same address share an
-            // id; with no interface the hash is taken of null and throws.
-            return (_items[position].Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault().AddressStr).GetHashCode();
+            // id; a device with no interface or endpoint gets 0.
+            return (_items[position].Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault()?.AddressStr)?.GetHashCode() ?? 0;
         }
 
         public override View GetView(int position, View convertView, ViewGroup parent)
@@ -72,16 +73,16 @@ namespace Solnedor.And.DF719
                 TextView txtD = view.FindViewById<TextView>(Resource.Id.description);
                 DFNetworkDevice inf = _items[position];
                 String detect = "";
-                // With no interface or endpoint the loop target is null and throws, landing in the
-                // catch; the row then keeps whatever text it had.
-                foreach (var t in inf.Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault()?.DetectorInfos)
+                // With no interface or endpoint the loop has nothing to add and the row shows
+                // empty texts.
+                foreach (var t in inf.Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault()?.DetectorInfos ?? new List<DFDetectorInfo>())
                 {
                     detect += " (" + t.TypeStr + "-" + t.Port + ")";
                 }
-                txtA.Text = inf.Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault().AddressStr;
+                txtA.Text = inf.Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault()?.AddressStr;
                 // The description comes from the helper's formatting of the detector list, not
                 // from the text built in the loop above.
-                txtD.Text = AppHelper.GetResultListAsString(inf.Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault().DetectorInfos);
+                txtD.Text = AppHelper.GetResultListAsString(inf.Interfaces.FirstOrDefault()?.LocalEndPoints.FirstOrDefault()?.DetectorInfos);
                 return view;
 
             }

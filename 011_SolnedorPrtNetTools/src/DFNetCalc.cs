@@ -526,6 +526,12 @@ namespace Solnedor.Prt.NetTools
             {
                 return null;
             }
+            finally
+            {
+                // Closed whatever the outcome, so a target that never answers leaves no socket
+                // or pending receive behind.
+                vl_udp.Close();
+            }
         }
 
         private void ReceiveCallback(IAsyncResult ar)
@@ -573,8 +579,8 @@ namespace Solnedor.Prt.NetTools
                 return await Task<DFUpnpHeader>.Run(() =>
                      {
                          HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(inMSearchResult.xmlAddress));
-                         WebResponse response = request.GetResponse();
-                         StreamReader reader = new StreamReader(response.GetResponseStream());
+                         using WebResponse response = request.GetResponse();
+                         using StreamReader reader = new StreamReader(response.GetResponseStream());
 
                          string xmlString = reader.ReadToEnd();
 

@@ -480,6 +480,15 @@ namespace Solnedor.Prt.Snmp
                         }
 
                         IPEndPoint dstIPEndPoint = new IPEndPoint(ipAddress, dst.port);
+                        if (dstIPEndPoint.AddressFamily == AddressFamily.InterNetworkV6)
+                        {
+                            udp.Close();
+                            udp = new UdpClient(dstIPEndPoint.AddressFamily);
+                            lastUdp = udp;
+                            udp.Ttl = (System.Int16)64;
+                            udp.Client.ReceiveBufferSize = (int)m_UdpBufferSize;
+                            udp.Client.ReceiveTimeout = this.Timeout;
+                        }
                         udp.Send(inBytes, inBytes.Length, dstIPEndPoint);
                         vlSendResult.buff = udp.Receive(ref dstIPEndPoint);
 

@@ -201,8 +201,9 @@ namespace Solnedor.Prt.Snmp
             Value = inb.Skip(szLength).Take(szValue).ToArray();
             _Value = "";
 
-            // 1.3.
+            // 1.3., else the first two arcs X.Y from the first byte 40*X+Y (X at most 2).
             if (inb[szLength] == 0x2b) _Value = "1.3";
+            else _Value = Math.Min(inb[szLength] / 40, 2) + "." + (inb[szLength] - Math.Min(inb[szLength] / 40, 2) * 40);
 
             List<byte> element = new List<byte>();
             // Parsing starts one byte after the prefix byte. Bytes with the high bit set collect

@@ -68,7 +68,7 @@ namespace Solnedor.Prt.Snmp
                         dataBytes = new SNMPv3oid(vb, out pos).Value;
                         break;
                     case (byte)SNMPv3dataType.Sequence:
-                        dataString = new SNMPv3seq(vb, out pos).Value.ToString();
+                        dataString = Encoding.UTF8.GetString(new SNMPv3seq(vb, out pos).Value);
                         dataBytes = new SNMPv3seq(vb, out pos).Value;
                         break;
                     case (byte)SNMPv3dataType.ipAddress:
@@ -134,6 +134,12 @@ namespace Solnedor.Prt.Snmp
                         break;
                     case (byte)SNMPv3dataType.Sequence:
                         vb.AddRange(new SNMPv3seq(Encoding.UTF8.GetBytes(varBind.Value).ToList()).GetBytes());
+                        break;
+                    case (byte)SNMPv3dataType.ipAddress:
+                        byte[] vl_ip = varBind.Value.Split('.').Select(aaa => byte.Parse(aaa)).ToArray();
+                        vb.Add((byte)SNMPv3dataType.ipAddress);
+                        vb.AddRange(SNMPv3helper.GetBERsizeBytes(vl_ip.Length));
+                        vb.AddRange(vl_ip);
                         break;
                 }
                 vbBytes.Add((byte)SNMPv3dataType.Sequence);

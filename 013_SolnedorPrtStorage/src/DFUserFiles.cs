@@ -75,14 +75,8 @@ namespace Solnedor.Prt.Storage
 
         IFolder lfLocalCSTL = FileSystem.Current.LocalStorage;
 
-        // Get the folder if it exists, otherwise create it.
-        IFolder lfFolder = lfLocalCSTL.CreateFolderAsync(inFolder,
-                PCLStorage.CreationCollisionOption.OpenIfExists).Result;
-
-        // Create the file, overwriting if necessary.
-
-        IFile lfSingleFile = lfFolder.CreateFileAsync(inFileName,
-                PCLStorage.CreationCollisionOption.ReplaceExisting).Result;
+        // Get the file if it exists; a missing file throws and nothing is created.
+        IFile lfSingleFile = lfLocalCSTL.GetFileAsync(GetFilePath(inFolder, inFileName)).Result;
 
         // Wait blocks until the file is gone, so a failed delete is caught here.
         lfSingleFile.DeleteAsync().Wait();

@@ -33,6 +33,14 @@ namespace Solnedor.Prt.WebApiClient {
 			req.Method = "POST";
 			req.ContentType = "application/json";
 
+			// 认证信息。
+			string loginInfo = inName + ":" + inPwd;
+			// The credentials are joined as "name:password", UTF-8 encoded, then Base64 encoded.
+			// For example, "a:b" becomes "YTpi".
+			loginInfo = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(loginInfo));
+			// Set before the body is written, after which headers can no longer change.
+			req.Headers["Authorization"] = "Basic " + loginInfo;
+
 			// 先异步获取数据流,添加数据内容
 			RequestWebCallbackObjectStream cb = new RequestWebCallbackObjectStream();
 			cb.req = req;
@@ -52,13 +60,7 @@ namespace Solnedor.Prt.WebApiClient {
 				};
 			}
 			stream.Write(bytesToWrite, 0, bytesToWrite.Length);
-
-			// 认证信息。
-			string loginInfo = inName + ":" + inPwd;
-			// The credentials are joined as "name:password", UTF-8 encoded, then Base64 encoded.
-			// For example, "a:b" becomes "YTpi".
-			loginInfo = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(loginInfo));
-			req.Headers["Authorization"] = "Basic " + loginInfo;
+			stream.Close();
 
 			RequestWebCallbackObject c = new RequestWebCallbackObject();
 			c.req = req;
@@ -134,7 +136,7 @@ namespace Solnedor.Prt.WebApiClient {
 			// error in.
 			state.ret = new DFTransport();
 			try {
-				WebResponse response = state.req.EndGetResponse(ar);
+				using WebResponse response = state.req.EndGetResponse(ar);
 				Stream stream = response.GetResponseStream();
 
 				// Read it back

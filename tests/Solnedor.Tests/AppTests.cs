@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -6,6 +7,7 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using AndroidHost;
 using DNS.Server;
+using Solnedor.NS.NDE;
 using Xunit;
 
 namespace Solnedor.Tests
@@ -332,6 +334,14 @@ namespace Solnedor.Tests
                 tls.Stop();
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void SavedDeviceWithNoInterfaceHasARowId()
+        {
+            var adapter = (Android.Widget.BaseAdapter)Activator.CreateInstance(typeof(Solnedor.And.DF719.MainActivity).Assembly
+                .GetType("Solnedor.And.DF719.ListViewAdapter_SavedDevices"), null, new List<DFNetworkDevice> { new DFNetworkDevice() }, null);
+            Assert.Equal(0, adapter.GetItemId(0));
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Security;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -96,6 +97,18 @@ namespace Solnedor.Tests
             Assert.Equal("http://10.0.0.1:80/d.xml", DFUPnP.ParseMSEARCH("HTTP/1.1 200 OK\r\nLocation: http://10.0.0.1:80/d.xml\r\n\r\n").xmlAddress);
             Assert.Equal("http://10.0.0.1:80/d.xml", DFUPnP.ParseMSEARCH("HTTP/1.1 200 OK\nLOCATION: http://10.0.0.1:80/d.xml").xmlAddress);
             Assert.Null(DFUPnP.ParseMSEARCH("HTTP/1.1 200 OK\r\nST: x\r\n").xmlAddress);
+        }
+
+        [Fact]
+        public async Task UnansweredUpnpAskClosesItsSocket()
+        {
+            using (var silent = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                Task<UdpReceiveResult> ask = silent.ReceiveAsync();
+                Assert.Null(await new DFUPnP().GetHeader(IPAddress.Loopback, ((IPEndPoint)silent.Client.LocalEndPoint).Port));
+                // The port that the ask came from is free again once it returns.
+                new UdpClient(new IPEndPoint(IPAddress.Loopback, (await ask).RemoteEndPoint.Port)).Dispose();
+            }
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace Solnedor.Tests
             File.WriteAllText(Path.Combine(Dir, "agent.conf"), conf.Replace("$OUT", AppContext.BaseDirectory));
             Port = inPort > 0 ? inPort : FreeUdpPort();
             var psi = new ProcessStartInfo("/usr/sbin/snmpd",
-                $"-f -Lo -C -c {Dir}/agent.conf -p {Dir}/pid udp:{inHost}:{Port}")
+                $"-f -Lo -C -c {Dir}/agent.conf -p {Dir}/pid {(inHost.Contains(':') ? "udp6:[" + inHost + "]" : "udp:" + inHost)}:{Port}")
             { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
             psi.Environment["MIBDIRS"] = Path.Combine(Dir, "mibs");
             psi.Environment["MIBS"] = "";

@@ -38,6 +38,18 @@ namespace Solnedor.Tests
         }
 
         [Fact]
+        public async Task AgentAnswersOverIPv6()
+        {
+            using (var agent6 = new SnmpAgent("rocommunity6 public ::1", "::1"))
+            {
+                SnmpSendResult r = await new DFSnmpPRT().SnmpSend(new SNMPv3agent("::1") { port = agent6.Port, version = 1, community = "public" },
+                    SNMPv3pduType.GetRequest, Vbl(SysName));
+                Assert.Equal(SnmpSendResultType.Success, r.transportErrorType);
+                Assert.Equal("df719-agent", r.VarBindList[0].Value);
+            }
+        }
+
+        [Fact]
         public async Task TablesWalkIfDescr()
         {
             var snmp = new DFSnmpPRT();
