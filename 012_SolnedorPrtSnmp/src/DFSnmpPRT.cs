@@ -465,9 +465,6 @@ namespace Solnedor.Prt.Snmp
 
                     UdpClient udp = new UdpClient();
                     lastUdp = udp; //For Dispose if parent close this
-                    udp.Ttl = (System.Int16)64;// Time to live    
-                    udp.Client.ReceiveBufferSize = (int)m_UdpBufferSize;
-                    udp.Client.ReceiveTimeout = this.Timeout;
 
                     try
                     {
@@ -485,10 +482,10 @@ namespace Solnedor.Prt.Snmp
                             udp.Close();
                             udp = new UdpClient(dstIPEndPoint.AddressFamily);
                             lastUdp = udp;
-                            udp.Ttl = (System.Int16)64;
-                            udp.Client.ReceiveBufferSize = (int)m_UdpBufferSize;
-                            udp.Client.ReceiveTimeout = this.Timeout;
                         }
+                        udp.Ttl = (System.Int16)64;// Time to live    
+                        udp.Client.ReceiveBufferSize = (int)m_UdpBufferSize;
+                        udp.Client.ReceiveTimeout = this.Timeout;
                         udp.Send(inBytes, inBytes.Length, dstIPEndPoint);
                         vlSendResult.buff = udp.Receive(ref dstIPEndPoint);
 
