@@ -59,11 +59,11 @@ namespace Solnedor.NS.AppFinder
 				agent.port = inPort;
 
 				List<SNMPv3varBind> vbl_t = new List<SNMPv3varBind>();
-				vbl_t.Add(new SNMPv3varBind("1.3.6.1.2.1.1.5.0", SNMPv3dataType.NULL, ""));
-				vbl_t.Add(new SNMPv3varBind("1.3.6.1.2.1.1.1.0", SNMPv3dataType.NULL, ""));
-				vbl_t.Add(new SNMPv3varBind("1.3.6.1.2.1.1.6.0", SNMPv3dataType.NULL, ""));
+				vbl_t.Add(new SNMPv3varBind("1.3.6.1.2.1.1.5.0", SNMPv3dataType.Null, ""));
+				vbl_t.Add(new SNMPv3varBind("1.3.6.1.2.1.1.1.0", SNMPv3dataType.Null, ""));
+				vbl_t.Add(new SNMPv3varBind("1.3.6.1.2.1.1.6.0", SNMPv3dataType.Null, ""));
 
-				snmp.SnmpSendAsyncV2(agent, SNMPv3pduType.GETREQUEST, vbl_t); 
+				snmp.SnmpSendAsyncV2(agent, SNMPv3pduType.SNMP_MSG_GET, vbl_t); 
 			}
 			catch (Exception e) { }
 		}
@@ -80,7 +80,7 @@ namespace Solnedor.NS.AppFinder
 			SnmpSendResult vl_r_t=null;
 			try 			
 			{
-				vl_r_t = (SnmpSendResult)inResultObject;
+				vl_r_t = inResultObject;
 				if (vl_r_t != null) vl_result.Success = vl_r_t.transportError == "";
 					else vl_result.Success = false;
 

@@ -75,7 +75,8 @@ namespace Solnedor.NS.AppFinder
 
 			try
 			{
-				if (inResultObject != null) vl_result.Success = inResultObject.transportErrorType == SnmpSendResultType.Ask;
+				// A discovery answer is a REPORT PDU, which the async ping marks NoError.
+				if (inResultObject != null) vl_result.Success = inResultObject.transportErrorType == SnmpSendResultType.NoError;
 					else vl_result.Success = false;
 				vl_result.CheckResultObject = inResultObject;
 				//exec

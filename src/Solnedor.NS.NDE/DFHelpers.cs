@@ -328,7 +328,7 @@ namespace Solnedor.NS.NDE
                 using (DFSnmpPRT vl_snmp = new DFSnmpPRT())
                 {
                     vl_snmp.Timeout = 3000;
-                    SnmpSendResult vl_res = await vl_snmp.SnmpSend(inSwitchAgent, SNMPv3pduType.GetRequest, GetPortVBLs(inMAC));
+                    SnmpSendResult vl_res = await vl_snmp.SnmpSend(inSwitchAgent, SNMPv3pduType.SNMP_MSG_GET, GetPortVBLs(inMAC));
                     return GetPortParseResult(vl_res);
                 }
             }
@@ -496,7 +496,7 @@ namespace Solnedor.NS.NDE
                         VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.17.1.1", SNMPv3dataType.Null, ""));
 
 
-                        snmpPRT.SnmpSendAsyncV2(agent, SNMPv3pduType.GetNextRequest, VBL);
+                        snmpPRT.SnmpSendAsyncV2(agent, SNMPv3pduType.SNMP_MSG_GETNEXT, VBL);
 
                         GetFDBsBatchSNMPs.Add(snmpPRT);
                         // A short pause between sends spreads the requests out instead of firing

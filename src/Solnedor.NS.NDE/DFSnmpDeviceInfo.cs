@@ -48,13 +48,13 @@ namespace Solnedor.NS.NDE
 			try
 			{
 				List<SNMPv3varBind> vl_VBL = new List<SNMPv3varBind>();
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.5.0", SNMPv3dataType.String, ""));
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.6.0", SNMPv3dataType.String, ""));
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.4.0", SNMPv3dataType.String, ""));
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.1.0", SNMPv3dataType.String, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.5.0", SNMPv3dataType.OctetString, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.6.0", SNMPv3dataType.OctetString, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.4.0", SNMPv3dataType.OctetString, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.1.0", SNMPv3dataType.OctetString, ""));
 				DFSnmpPRT vl_snmp = new DFSnmpPRT();
-				SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.Get, vl_VBL);
-				if (vl_response.transportErrorType == SnmpSendResultType.Success)
+				SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GET, vl_VBL);
+				if (vl_response.transportErrorType == SnmpSendResultType.NoError)
 				{
 					LastError = "";
 					// Results are read by position, so the order of the requested bindings must
@@ -80,12 +80,12 @@ namespace Solnedor.NS.NDE
 			try
 			{
 				List<SNMPv3varBind> vl_VBL = new List<SNMPv3varBind>();
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.1.0", SNMPv3dataType.String, ""));
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.3.0", SNMPv3dataType.String, ""));
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.2.0", SNMPv3dataType.String, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.1.0", SNMPv3dataType.OctetString, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.3.0", SNMPv3dataType.OctetString, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.2.0", SNMPv3dataType.OctetString, ""));
 				DFSnmpPRT vl_snmp = new DFSnmpPRT();
-				SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.Get, vl_VBL);
-				if (vl_response.transportErrorType == SnmpSendResultType.Success)
+				SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GET, vl_VBL);
+				if (vl_response.transportErrorType == SnmpSendResultType.NoError)
 				{
 					LastError = "";
 					Description = vl_response.VarBindList[0].Value;
@@ -108,10 +108,10 @@ namespace Solnedor.NS.NDE
 			try
 			{
 				List<SNMPv3varBind> vl_VBL = new List<SNMPv3varBind>();
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.7.0", SNMPv3dataType.String, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.7.0", SNMPv3dataType.OctetString, ""));
 				DFSnmpPRT vl_snmp = new DFSnmpPRT();
-				SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.Get, vl_VBL);
-				if (vl_response.transportErrorType == SnmpSendResultType.Success)
+				SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GET, vl_VBL);
+				if (vl_response.transportErrorType == SnmpSendResultType.NoError)
 				{
 					LastError = "";
 					SysServices = vl_response.VarBindList[0].Value;
@@ -131,11 +131,11 @@ namespace Solnedor.NS.NDE
 			try
 			{
 				List<SNMPv3varBind> vl_VBL = new List<SNMPv3varBind>();
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.4.20.1.2", SNMPv3dataType.String, ""));
-				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.17.1.1", SNMPv3dataType.String, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.4.20.1.2", SNMPv3dataType.OctetString, ""));
+				vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.17.1.1", SNMPv3dataType.OctetString, ""));
 				DFSnmpPRT vl_snmp = new DFSnmpPRT();
-				SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.GetNextRequest, vl_VBL);
-				if (vl_response.transportErrorType == SnmpSendResultType.Success)
+				SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GETNEXT, vl_VBL);
+				if (vl_response.transportErrorType == SnmpSendResultType.NoError)
 				{
 					LastError = "";
 					//IP address
@@ -153,9 +153,9 @@ namespace Solnedor.NS.NDE
 					// When the first address is loopback, a GetNext from that row's OID reads the
 					// next row of the address table instead.
 					vl_VBL.Clear();
-					vl_VBL.Add(new SNMPv3varBind(vl_response.VarBindList[0].OID, SNMPv3dataType.String, ""));
-					SnmpSendResult vl_response2 = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.GetNextRequest, vl_VBL);
-					if (vl_response2.transportErrorType == SnmpSendResultType.Success)
+					vl_VBL.Add(new SNMPv3varBind(vl_response.VarBindList[0].OID, SNMPv3dataType.OctetString, ""));
+					SnmpSendResult vl_response2 = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GETNEXT, vl_VBL);
+					if (vl_response2.transportErrorType == SnmpSendResultType.NoError)
 					{
 						string vls2 = vl_response2.VarBindList[0].OID;
 						if (vls2.Contains("1.3.6.1.2.1.4.20.1.2")) 
@@ -206,20 +206,20 @@ namespace Solnedor.NS.NDE
 				foreach (string vl_index in SnmpInterfaces.Select(aaa => aaa.Index))
 				{
 					List<SNMPv3varBind> vl_VBL = new List<SNMPv3varBind>();
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.2." + vl_index, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.5." + vl_index, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.7." + vl_index, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.8." + vl_index, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.9." + vl_index, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.6." + vl_index, SNMPv3dataType.String, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.2." + vl_index, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.5." + vl_index, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.7." + vl_index, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.8." + vl_index, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.9." + vl_index, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.6." + vl_index, SNMPv3dataType.OctetString, ""));
 					//
 					DFSnmpPRT vl_snmp = new DFSnmpPRT();
-					SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.Get, vl_VBL);
+					SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GET, vl_VBL);
 					//try discovery
 					if (vl_response.VarBindList.FirstOrDefault().Value == "prms required")
-						vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.GetNextRequest, vl_VBL);
+						vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GETNEXT, vl_VBL);
 					//
-					if (vl_response.transportErrorType == SnmpSendResultType.Success)
+					if (vl_response.transportErrorType == SnmpSendResultType.NoError)
 					{
 						//parse row
 						DFSnmpDeviceInterface vl_if = SnmpInterfaces.Where(bbb => bbb.Index == vl_index).FirstOrDefault();
@@ -305,13 +305,13 @@ namespace Solnedor.NS.NDE
 					List<SNMPv3varBind> vl_VBL = new List<SNMPv3varBind>();
 					// sysUpTime is read in the same request as the counters so each interface's
 					// time and octet values belong to the same sample.
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.3.0", SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.10." + vl_if.Index, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.16." + vl_if.Index, SNMPv3dataType.String, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.3.0", SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.10." + vl_if.Index, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.16." + vl_if.Index, SNMPv3dataType.OctetString, ""));
 					//
 					DFSnmpPRT vl_snmp = new DFSnmpPRT();
-					SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.Get, vl_VBL);
-					if (vl_response.transportErrorType == SnmpSendResultType.Success)
+					SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GET, vl_VBL);
+					if (vl_response.transportErrorType == SnmpSendResultType.NoError)
 					{
 						// LastGetOctets holds the first sample's sysUpTime, not an octet count; it
 						// is later passed as the start time.
@@ -328,13 +328,13 @@ namespace Solnedor.NS.NDE
 				foreach (DFSnmpDeviceInterface vl_if in SnmpInterfaces)
 				{
 					List<SNMPv3varBind> vl_VBL = new List<SNMPv3varBind>();
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.3.0", SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.10." + vl_if.Index, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.16." + vl_if.Index, SNMPv3dataType.String, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.1.3.0", SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.10." + vl_if.Index, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.2.2.1.16." + vl_if.Index, SNMPv3dataType.OctetString, ""));
 					//
 					DFSnmpPRT vl_snmp = new DFSnmpPRT();
-					SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.Get, vl_VBL);
-					if (vl_response.transportErrorType == SnmpSendResultType.Success)
+					SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GET, vl_VBL);
+					if (vl_response.transportErrorType == SnmpSendResultType.NoError)
 					{
 						vl_time2 = vl_response.VarBindList[0].Value;
 						vl_InOctets2 = vl_response.VarBindList[1].Value;
@@ -412,18 +412,18 @@ namespace Solnedor.NS.NDE
 				foreach (string vl_diskIndex in SnmpDisks.Select(aaa => aaa.Index))
 				{
 					List<SNMPv3varBind> vl_VBL = new List<SNMPv3varBind>();
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.2." + vl_diskIndex, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.3." + vl_diskIndex, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.5." + vl_diskIndex, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.6." + vl_diskIndex, SNMPv3dataType.String, ""));
-					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.4." + vl_diskIndex, SNMPv3dataType.String, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.2." + vl_diskIndex, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.3." + vl_diskIndex, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.5." + vl_diskIndex, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.6." + vl_diskIndex, SNMPv3dataType.OctetString, ""));
+					vl_VBL.Add(new SNMPv3varBind("1.3.6.1.2.1.25.2.3.1.4." + vl_diskIndex, SNMPv3dataType.OctetString, ""));
 					//
 					DFSnmpPRT vl_snmp = new DFSnmpPRT();
-					SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.Get, vl_VBL);
+					SnmpSendResult vl_response = await vl_snmp.SnmpSend(SnmpAgent, SNMPv3pduType.SNMP_MSG_GET, vl_VBL);
 					//adjust device index
 					string vl_index = vl_response.VarBindList.Select(aaa => aaa.OID).FirstOrDefault()?.Split(new char[] { '.' }).Last();
 					//
-					if (vl_response.transportErrorType == SnmpSendResultType.Success)
+					if (vl_response.transportErrorType == SnmpSendResultType.NoError)
 					{
 						//parse row
 						DFSnmpDeviceDisk vl_if = SnmpDisks.Where(bbb => bbb.Index == vl_index).FirstOrDefault();

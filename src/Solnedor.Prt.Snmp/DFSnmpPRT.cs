@@ -54,9 +54,6 @@ namespace Solnedor.Prt.Snmp
         {
             //Async method protected from exception 
             int vli_ReqID = GetNewReqID();
-            SnmpSendResult vlSnmpSendResult = new SnmpSendResult();
-
-            vlSnmpSendResult.peerAddress = dst.host;
             if (dst.version == 3)
             {
                 throw new Exception("Snmp v3 SendAsync not supported. Use await method");
@@ -75,8 +72,6 @@ namespace Solnedor.Prt.Snmp
         {
             //Async Base method protected from exception 
             lastAgent = dst;
-            SendResult vlSendResult = new SendResult();
-            vlSendResult.address = dst.host;
             
             //UDP send
             lastUdp = new UdpClient();
@@ -99,13 +94,13 @@ namespace Solnedor.Prt.Snmp
                 }
 
 
-                lastUdp.Ttl = (System.Int16)64;// Time to live    
+                lastUdp.Ttl = 64;// Time to live    
                 lastUdp.Client.ReceiveBufferSize = (int)m_UdpBufferSize;
                 lastUdp.Client.SendBufferSize = (int)m_UdpBufferSize;
 
                 
 
-                int dgramSent = lastUdp.Send(inBytes, inBytes.Length, dstIPEndPoint);
+                lastUdp.Send(inBytes, inBytes.Length, dstIPEndPoint);
                 DateTime vldt_startAsync = DateTime.UtcNow;
 
                 SendAsyncStateObject vlSendAsyncStateObject = new SendAsyncStateObject(lastUdp, dstIPEndPoint, vldt_startAsync,inReqID);
@@ -162,7 +157,6 @@ namespace Solnedor.Prt.Snmp
             int vli_ReqID = vlAsyncState.reqID;
             UdpClient udp = vlAsyncState.udp;
             IPEndPoint remoteEndpoint = vlAsyncState.remoteEndPoint;
-            DateTime ldt_startAsync = vlAsyncState.startAsync;
             SendResult vlSendResult = new SendResult();
 
             SnmpSendResult ret = new SnmpSendResult();
@@ -269,7 +263,6 @@ namespace Solnedor.Prt.Snmp
                     vlV3pingResult = await SnmpSendV3(vlV3pingResult, dst, SNMPv3pduType.SNMP_MSG_GET, new List<SNMPv3varBind>());
                     ret.VarBindList = vlV3pingResult.msgData.plaintext.VarBindList;
                     ret.transportErrorType = vlV3pingResult.transportErrorType;
-                    ret.transportError = vlV3pingResult.transportError;
                     ret.transportError = vlV3pingResult.transportError;
                     ret.transportErrorPrm = vlV3pingResult.transportErrorPrm;
 
@@ -483,7 +476,7 @@ namespace Solnedor.Prt.Snmp
                             udp = new UdpClient(dstIPEndPoint.AddressFamily);
                             lastUdp = udp;
                         }
-                        udp.Ttl = (System.Int16)64;// Time to live    
+                        udp.Ttl = 64;// Time to live    
                         udp.Client.ReceiveBufferSize = (int)m_UdpBufferSize;
                         udp.Client.ReceiveTimeout = this.Timeout;
                         udp.Send(inBytes, inBytes.Length, dstIPEndPoint);

@@ -138,9 +138,9 @@ namespace Solnedor.Prt.Snmp
             byte[] inb = inOuterBytes;
             // 0x30 is the universal sequence. The PDU tags are accepted too, because a PDU has the
             // same shape as a sequence: a tag, a BER length and the content.
-            if (inb[0] != 0x30 && inb[0] != (byte)SNMPv3dataType.Get && inb[0] != (byte)SNMPv3dataType.Get_Next && inb[0] != (byte)SNMPv3dataType.Get_Response &&
-                inb[0] != (byte)SNMPv3dataType.Test && inb[0] != (byte)SNMPv3dataType.Test_Response && inb[0] != (byte)SNMPv3dataType.TRAP_V1 &&
-                inb[0] != (byte)SNMPv3dataType.GET_BULK && inb[0] != (byte)SNMPv3dataType.TRAP_V2 && inb[0] != (byte)SNMPv3dataType.Report)
+            if (inb[0] != (byte)SNMPv3dataType.Sequence && inb[0] != (byte)SNMPv3pduType.SNMP_MSG_GET && inb[0] != (byte)SNMPv3pduType.SNMP_MSG_GETNEXT && inb[0] != (byte)SNMPv3pduType.SNMP_MSG_RESPONSE &&
+                inb[0] != (byte)SNMPv3pduType.SNMP_MSG_SET && inb[0] != (byte)SNMPv3pduType.SNMP_MSG_INFORM && inb[0] != (byte)SNMPv3pduType.SNMP_MSG_TRAP &&
+                inb[0] != (byte)SNMPv3pduType.SNMP_MSG_GETBULK && inb[0] != (byte)SNMPv3pduType.SNMP_MSG_TRAP2 && inb[0] != (byte)SNMPv3pduType.SNMP_MSG_REPORT)
                 throw new Exception("Unable to create SNMPv3 seq. Error at type marker");
             
             if (inb.Length < 2)
@@ -166,7 +166,7 @@ namespace Solnedor.Prt.Snmp
         public byte[] GetBytes()
         {
             var data = new List<byte>();
-            data.Add(0x30);
+            data.Add((byte)SNMPv3dataType.Sequence);
             data.AddRange(SNMPv3helper.GetBERsizeBytes(Value.Length));
             data.AddRange(Value);
             return data.ToArray();
@@ -191,7 +191,7 @@ namespace Solnedor.Prt.Snmp
         public SNMPv3oid(byte[] inBytes, out int processed_bytes)
         {
             byte[] inb = inBytes;
-            if (inb[0] != (byte)SNMPv3dataType.ObjectId)
+            if (inb[0] != (byte)SNMPv3dataType.Oid)
                 throw new Exception("Unable to create SNMPv3 oid. Error at type marker");
             if (inb.Length < 2)
                 throw new Exception("Unable to create SNMPv3 oid. Wrong data length");
@@ -239,7 +239,7 @@ namespace Solnedor.Prt.Snmp
         {
             List<byte> data;
             data = new List<byte>();
-            data.Add((byte)SNMPv3dataType.ObjectId);
+            data.Add((byte)SNMPv3dataType.Oid);
 
             // Split always returns at least one item, so the empty branch is never reached. An
             // empty string gives one empty item and encodes just the 0x2B prefix.
@@ -264,7 +264,7 @@ namespace Solnedor.Prt.Snmp
                     ardata.Add(Convert.ToByte(numb));
             }
 
-            data.AddRange(SNMPv3helper.GetBERsizeBytes(ardata.ToArray().Length));
+            data.AddRange(SNMPv3helper.GetBERsizeBytes(ardata.Count));
             data.AddRange(ardata);
             return data.ToArray();
         }
@@ -399,8 +399,7 @@ namespace Solnedor.Prt.Snmp
             // encryptedPDU must already be filled in, because it is not encrypted here.
             res.AddRange(msgData.GetBytes(msgGlobalData.msgFlags == SNMPv3secLevel.authPriv));
 
-            byte[] retVal = new SNMPv3seq(res.ToList()).GetBytes();
-            return retVal;
+            return new SNMPv3seq(res).GetBytes();
         }
     }
 
@@ -554,7 +553,7 @@ namespace Solnedor.Prt.Snmp
             inner.AddRange(new SNMPv3octetString(MD5digest.ToList()).GetBytes());
             inner.AddRange(new SNMPv3octetString(salt.ToList()).GetBytes());
 
-            return new SNMPv3seq(inner.ToList()).GetBytes();
+            return new SNMPv3seq(inner).GetBytes();
         }
     }
 
@@ -585,7 +584,7 @@ namespace Solnedor.Prt.Snmp
                     }
                 // Only the sequence branch fills plaintext. A sequence is passed whole, with its
                 // tag, to ScopedPDU, which removes it again.
-                case (byte)SNMPv3dataType.SEQUENCE:
+                case (byte)SNMPv3dataType.Sequence:
                     {
                         plaintext = new ScopedPDU(inb);
                         break;
@@ -608,7 +607,7 @@ namespace Solnedor.Prt.Snmp
                 // sequence is added here. With an octet string input, plaintext is null and this
                 // path throws.
                 inner.AddRange(plaintext.GetBytes());
-                return new SNMPv3seq(inner.ToList()).GetBytes();
+                return new SNMPv3seq(inner).GetBytes();
             }
         }
     }
@@ -725,9 +724,7 @@ namespace Solnedor.Prt.Snmp
             outputSequence.AddRange(new SNMPv3octetString(Encoding.UTF8.GetBytes(msgCommunity).ToList()).GetBytes());
             outputSequence.AddRange(msgPDU.GetBytes(inReqID));
 
-            byte[] retVal = new SNMPv3seq(outputSequence.ToList()).GetBytes();
-
-            return retVal;
+            return new SNMPv3seq(outputSequence).GetBytes();
         }
     }
 
@@ -751,7 +748,7 @@ namespace Solnedor.Prt.Snmp
 
             data.AddRange(GetVBListBytes());
 
-            byte[] retVal = new SNMPv3seq(data.ToList()).GetBytes();
+            byte[] retVal = new SNMPv3seq(data).GetBytes();
             // SNMPv3seq always writes 0x30, so the first byte is overwritten with the PDU type.
             // The length bytes stay valid because the tag is a single byte.
             retVal[0] = (byte)Type;

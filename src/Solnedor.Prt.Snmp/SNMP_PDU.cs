@@ -42,44 +42,44 @@ namespace Solnedor.Prt.Snmp
                 string dataString = "";
                 byte[] dataBytes = new byte[0];
                 pos = 0;
-                switch ((byte)dataType)
+                switch (dataType)
                 {
-                    case (byte)SNMPv3dataType.Integer:
-                    case (byte)SNMPv3dataType.x41:
-                    case (byte)SNMPv3dataType.x42:
-                    case (byte)SNMPv3dataType.x43:
-                    case (byte)SNMPv3dataType.x44:
-                    case (byte)SNMPv3dataType.x45:
-                    case (byte)SNMPv3dataType.x46:
-                    case (byte)SNMPv3dataType.x47:
+                    case SNMPv3dataType.Integer:
+                    case SNMPv3dataType.Counter:
+                    case SNMPv3dataType.Unsigned:
+                    case SNMPv3dataType.Timeticks:
+                    case SNMPv3dataType.Float32:
+                    case SNMPv3dataType.Float64:
+                    case SNMPv3dataType.Counter64:
+                    case SNMPv3dataType.UInteger32:
                         dataBytes = new SNMPv3int(vb, out pos).Value;
                         dataString = new SNMPv3int(vb, out pos).AsString();
                         break;
-                    case (byte)SNMPv3dataType.OctetString:
+                    case SNMPv3dataType.OctetString:
                         dataBytes = new SNMPv3octetString(vb, out pos).Value;
                         dataString = Encoding.UTF8.GetString(dataBytes, 0, dataBytes.Length);
                         break;
-                    case (byte)SNMPv3dataType.Null:
+                    case SNMPv3dataType.Null:
                         dataString = "null";
                         dataBytes = new byte[0];
                         break;
-                    case (byte)SNMPv3dataType.Oid:
+                    case SNMPv3dataType.Oid:
                         dataString = new SNMPv3oid(vb, out pos).AsString();
                         dataBytes = new SNMPv3oid(vb, out pos).Value;
                         break;
-                    case (byte)SNMPv3dataType.Sequence:
+                    case SNMPv3dataType.Sequence:
                         dataString = Encoding.UTF8.GetString(new SNMPv3seq(vb, out pos).Value);
                         dataBytes = new SNMPv3seq(vb, out pos).Value;
                         break;
-                    case (byte)SNMPv3dataType.ipAddress:
+                    case SNMPv3dataType.IpAddress:
                         dataString = new SNMPv3ipAddress(vb, out pos).AsString();
                         dataBytes = new SNMPv3ipAddress(vb, out pos).Value;
                         break;
-                    case (byte)SNMPv3dataType.x80:
+                    case SNMPv3dataType.NoSuchObject:
                         dataString = "no access";
                         dataBytes = new byte[0];
                         break;
-                    case (byte)SNMPv3dataType.x81:
+                    case SNMPv3dataType.NoSuchInstance:
                         dataString = "prms required";
                         dataBytes = new byte[0];
                         break;
@@ -94,7 +94,7 @@ namespace Solnedor.Prt.Snmp
         protected byte[] GetVBListBytes()
         {
             List<byte> vbListBytes = new List<byte>();
-            vbListBytes.Add(0x30);
+            vbListBytes.Add((byte)SNMPv3dataType.Sequence);
             vbListBytes.AddRange(SNMPv3helper.GetBERsizeBytes(GetVBbytes().Length));
             vbListBytes.AddRange(GetVBbytes());
             return vbListBytes.ToArray();
@@ -102,52 +102,48 @@ namespace Solnedor.Prt.Snmp
 
         protected byte[] GetVBbytes()
         {
-            List<byte> bytes = new List<byte>();
             List<byte> vbBytes = new List<byte>();
             foreach (SNMPv3varBind varBind in VarBindList)
             {
                 List<byte> vb = new List<byte>();
                 vb.AddRange(new SNMPv3oid(varBind.OID).GetBytes());
-                byte t = (byte)varBind.VarType;
-                switch (t)
+                switch (varBind.VarType)
                 {
-                    case (byte)SNMPv3dataType.Integer:
-                    case (byte)SNMPv3dataType.x41:
-                    case (byte)SNMPv3dataType.x42:
-                    case (byte)SNMPv3dataType.x43:
-                    case (byte)SNMPv3dataType.x44:
-                    case (byte)SNMPv3dataType.x45:
-                    case (byte)SNMPv3dataType.x46:
-                    case (byte)SNMPv3dataType.x47:
-                        byte[] rrr = new SNMPv3int(Convert.ToInt32(varBind.Value), varBind.VarType).Value;
-                        vb.AddRange(rrr);
+                    case SNMPv3dataType.Integer:
+                    case SNMPv3dataType.Counter:
+                    case SNMPv3dataType.Unsigned:
+                    case SNMPv3dataType.Timeticks:
+                    case SNMPv3dataType.Float32:
+                    case SNMPv3dataType.Float64:
+                    case SNMPv3dataType.Counter64:
+                    case SNMPv3dataType.UInteger32:
+                        vb.AddRange(new SNMPv3int(Convert.ToInt32(varBind.Value), varBind.VarType).Value);
                         break;
-                    case (byte)SNMPv3dataType.OctetString:
+                    case SNMPv3dataType.OctetString:
                         vb.AddRange(new SNMPv3octetString(Encoding.UTF8.GetBytes(varBind.Value).ToList()).GetBytes());
                         break;
-                    case (byte)SNMPv3dataType.Null:
+                    case SNMPv3dataType.Null:
                         vb.Add((byte)SNMPv3dataType.Null);
-                        vb.Add((byte)0x00);
+                        vb.Add(0x00);
                         break;
-                    case (byte)SNMPv3dataType.Oid:
+                    case SNMPv3dataType.Oid:
                         vb.AddRange(new SNMPv3oid(varBind.Value).GetBytes());
                         break;
-                    case (byte)SNMPv3dataType.Sequence:
+                    case SNMPv3dataType.Sequence:
                         vb.AddRange(new SNMPv3seq(Encoding.UTF8.GetBytes(varBind.Value).ToList()).GetBytes());
                         break;
-                    case (byte)SNMPv3dataType.ipAddress:
-                        byte[] vl_ip = varBind.Value.Split('.').Select(aaa => byte.Parse(aaa)).ToArray();
-                        vb.Add((byte)SNMPv3dataType.ipAddress);
+                    case SNMPv3dataType.IpAddress:
+                        byte[] vl_ip = varBind.Value.Split('.').Select(part => byte.Parse(part)).ToArray();
+                        vb.Add((byte)SNMPv3dataType.IpAddress);
                         vb.AddRange(SNMPv3helper.GetBERsizeBytes(vl_ip.Length));
                         vb.AddRange(vl_ip);
                         break;
                 }
                 vbBytes.Add((byte)SNMPv3dataType.Sequence);
-                vbBytes.AddRange(SNMPv3helper.GetBERsizeBytes(vb.ToArray().Length));
-                vbBytes.AddRange(vb.ToArray());
+                vbBytes.AddRange(SNMPv3helper.GetBERsizeBytes(vb.Count));
+                vbBytes.AddRange(vb);
             }
-            bytes.AddRange(vbBytes);
-            return bytes.ToArray();
+            return vbBytes.ToArray();
         }
     }
 }

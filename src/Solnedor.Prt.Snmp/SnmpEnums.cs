@@ -7,21 +7,7 @@ namespace Solnedor.Prt.Snmp
         Null =          0x05,
         Oid =           0x06,
         Sequence =      0x30,
-        ipAddress =     0x40,
-        x41 =           0x41,
-        x42 =           0x42,
-        x43 =           0x43,
-        x44 =           0x44,
-        x45 =           0x45,
-        x46 =           0x46,
-        x47 =           0x47,
-        x80 =           0x80,
-        x81 =           0x81,
-        NULL =          Null,
-        String =        OctetString,
-        ObjectId =      Oid,
-        IpAddress =     ipAddress,
-        SEQUENCE =      Sequence,
+        IpAddress =     0x40,
         Counter =       0x41,
         Unsigned =      0x42,
         Timeticks =     0x43,
@@ -29,15 +15,8 @@ namespace Solnedor.Prt.Snmp
         Float64 =       0x45,
         Counter64 =     0x46,
         UInteger32 =    0x47,
-        Get =           0xA0,
-        Get_Next =      0xA1,
-        Get_Response =  0xA2,
-        Test =          0xA3,
-        TRAP_V1 =       0xA4,
-        GET_BULK =      0xA5,
-        Test_Response = 0xA6,
-        TRAP_V2 =       0xA7,
-        Report =        0xA8
+        NoSuchObject =  0x80,
+        NoSuchInstance = 0x81
     }
 
     public enum SNMPv3pduError: byte
@@ -73,11 +52,7 @@ namespace Solnedor.Prt.Snmp
         SNMP_MSG_GETBULK =  0xa5,
         SNMP_MSG_INFORM =   0xa6,
         SNMP_MSG_TRAP2 =    0xa7,
-        SNMP_MSG_REPORT =   0xa8,
-        Get =               SNMP_MSG_GET,
-        GetRequest =        SNMP_MSG_GET,
-        GETREQUEST =        SNMP_MSG_GET,
-        GetNextRequest =    SNMP_MSG_GETNEXT
+        SNMP_MSG_REPORT =   0xa8
     }
 
     public enum SNMPv3secLevel: int
@@ -91,9 +66,6 @@ namespace Solnedor.Prt.Snmp
     {
         Error,
         Report,
-        NoError,
-        Success = NoError,
-        // A good answer to a v3 discovery (a REPORT PDU, which the async ping path marks NoError).
-        Ask = NoError
+        NoError
     }
 }

@@ -49,11 +49,11 @@ namespace Solnedor.Prt.Snmp
             if (inBytes[offset] >= 0x81)
             {
                 int retByte = inBytes[offset] - 0x80;
-                int ret = (int)inBytes[retByte + offset];
+                int ret = inBytes[retByte + offset];
                 int pow = 1;
                 for (int ik = retByte - 1; ik > 0; ik--)
                 {
-                    ret = ret + ((int)inBytes[ik + offset]) * Convert.ToInt32(Math.Pow(0x100, pow));
+                    ret = ret + inBytes[ik + offset] * Convert.ToInt32(Math.Pow(0x100, pow));
                     pow++;
                 }
                 return ret;

@@ -25,14 +25,14 @@ namespace Solnedor.Tests
         public async Task GetAndGetNextReadTheSystemGroup()
         {
             var snmp = new DFSnmpPRT();
-            SnmpSendResult r = await snmp.SnmpSend(Dst(1), SNMPv3pduType.GetRequest, Vbl(SysName, SysDescr, SysUpTime));
-            Assert.Equal(SnmpSendResultType.Success, r.transportErrorType);
+            SnmpSendResult r = await snmp.SnmpSend(Dst(1), SNMPv3pduType.SNMP_MSG_GET, Vbl(SysName, SysDescr, SysUpTime));
+            Assert.Equal(SnmpSendResultType.NoError, r.transportErrorType);
             Assert.Equal("df719-agent", r.VarBindList[0].Value);
             Assert.Equal("DF719 test agent", r.VarBindList[1].Value);
             Assert.Equal(SNMPv3dataType.Timeticks, r.VarBindList[2].VarType);
             Assert.True(long.Parse(r.VarBindList[2].Value) >= 0);
 
-            r = await snmp.SnmpSend(Dst(1), SNMPv3pduType.GetNextRequest, Vbl("1.3.6.1.2.1.1.4"));
+            r = await snmp.SnmpSend(Dst(1), SNMPv3pduType.SNMP_MSG_GETNEXT, Vbl("1.3.6.1.2.1.1.4"));
             Assert.Equal("1.3.6.1.2.1.1.4.0", r.VarBindList[0].OID);
             Assert.Equal("admin@test", r.VarBindList[0].Value);
         }
@@ -43,8 +43,8 @@ namespace Solnedor.Tests
             using (var agent6 = new SnmpAgent("rocommunity6 public ::1", "::1"))
             {
                 SnmpSendResult r = await new DFSnmpPRT().SnmpSend(new SNMPv3agent("::1") { port = agent6.Port, version = 1, community = "public" },
-                    SNMPv3pduType.GetRequest, Vbl(SysName));
-                Assert.Equal(SnmpSendResultType.Success, r.transportErrorType);
+                    SNMPv3pduType.SNMP_MSG_GET, Vbl(SysName));
+                Assert.Equal(SnmpSendResultType.NoError, r.transportErrorType);
                 Assert.Equal("df719-agent", r.VarBindList[0].Value);
             }
         }
@@ -68,7 +68,7 @@ namespace Solnedor.Tests
             SnmpSendResult got = null;
             var done = new ManualResetEventSlim();
             snmp.OnSnmpSendAsyncCompleted += (s, r) => { got = r; done.Set(); };
-            snmp.SnmpSendAsyncV2(Dst(1), SNMPv3pduType.GetRequest, Vbl(SysName));
+            snmp.SnmpSendAsyncV2(Dst(1), SNMPv3pduType.SNMP_MSG_GET, Vbl(SysName));
             Assert.True(done.Wait(5000));
             Assert.Equal(SnmpSendResultType.NoError, got.transportErrorType);
             Assert.Equal("df719-agent", got.VarBindList[0].Value);
@@ -78,12 +78,12 @@ namespace Solnedor.Tests
         public async Task WrongCommunityAndClosedPortGiveTheirOwnErrors()
         {
             var snmp = new DFSnmpPRT() { Timeout = 1000 };
-            SnmpSendResult r = await snmp.SnmpSend(Dst(1, "wrong"), SNMPv3pduType.GetRequest, Vbl(SysName));
+            SnmpSendResult r = await snmp.SnmpSend(Dst(1, "wrong"), SNMPv3pduType.SNMP_MSG_GET, Vbl(SysName));
             Assert.Equal(SnmpSendResultType.Error, r.transportErrorType);
             Assert.DoesNotContain("outside the bounds", r.transportError);
             var closed = Dst(1);
             closed.port = SnmpAgent.FreeUdpPort();
-            r = await snmp.SnmpSend(closed, SNMPv3pduType.GetRequest, Vbl(SysName));
+            r = await snmp.SnmpSend(closed, SNMPv3pduType.SNMP_MSG_GET, Vbl(SysName));
             Assert.Equal(SnmpSendResultType.Error, r.transportErrorType);
             Assert.DoesNotContain("outside the bounds", r.transportError);
             Assert.Empty(await snmp.SnmpGetTable(closed, IfDescr));

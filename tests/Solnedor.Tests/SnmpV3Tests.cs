@@ -48,10 +48,10 @@ namespace Solnedor.Tests
         public async Task EachSecurityLevelGetsWalks(string inUser, SNMPv3secLevel inLevel)
         {
             var snmp = new DFSnmpPRT();
-            SnmpSendResult r = await snmp.SnmpSend(Dst(inUser, inLevel), SNMPv3pduType.GetRequest, Vbl(SysName));
+            SnmpSendResult r = await snmp.SnmpSend(Dst(inUser, inLevel), SNMPv3pduType.SNMP_MSG_GET, Vbl(SysName));
             Assert.Equal(SnmpSendResultType.NoError, r.transportErrorType);
             Assert.Equal("df719-agent", r.VarBindList.Single().Value);
-            r = await snmp.SnmpSend(Dst(inUser, inLevel), SNMPv3pduType.GetNextRequest, Vbl("1.3.6.1.2.1.1.4"));
+            r = await snmp.SnmpSend(Dst(inUser, inLevel), SNMPv3pduType.SNMP_MSG_GETNEXT, Vbl("1.3.6.1.2.1.1.4"));
             Assert.Equal("admin@test", r.VarBindList.Single().Value);
             List<SnmpTableRow> rows = await snmp.SnmpGetTable(Dst(inUser, inLevel), IfDescr);
             Assert.Contains(rows, row => row.val == "lo");
@@ -63,7 +63,7 @@ namespace Solnedor.Tests
             // 10 varbinds of 14 bytes: the varbind list is over 127 bytes, so it needs a long length.
             var snmp = new DFSnmpPRT();
             var oids = Enumerable.Range(0, 10).Select(i => SysName).ToArray();
-            SnmpSendResult r = await snmp.SnmpSend(Dst("desuser", SNMPv3secLevel.authPriv), SNMPv3pduType.GetRequest, Vbl(oids));
+            SnmpSendResult r = await snmp.SnmpSend(Dst("desuser", SNMPv3secLevel.authPriv), SNMPv3pduType.SNMP_MSG_GET, Vbl(oids));
             Assert.Equal(SnmpSendResultType.NoError, r.transportErrorType);
             Assert.Equal(10, r.VarBindList.Count(v => v.Value == "df719-agent"));
         }
@@ -75,11 +75,11 @@ namespace Solnedor.Tests
             foreach (SNMPv3agent dst in new[] { Dst("md5user", SNMPv3secLevel.authNoPriv, "wrongpass1"),
                                                 Dst("desuser", SNMPv3secLevel.authPriv, inPriv: "wrongpriv1") })
             {
-                SnmpSendResult r = await snmp.SnmpSend(dst, SNMPv3pduType.GetRequest, Vbl(SysName));
+                SnmpSendResult r = await snmp.SnmpSend(dst, SNMPv3pduType.SNMP_MSG_GET, Vbl(SysName));
                 Assert.NotEqual(SnmpSendResultType.NoError, r.transportErrorType);
                 Assert.DoesNotContain(r.VarBindList, v => v.Value == "df719-agent");
             }
-            SnmpSendResult u = await snmp.SnmpSend(Dst("nosuchuser", SNMPv3secLevel.noAuthNoPriv), SNMPv3pduType.GetRequest, Vbl(SysName));
+            SnmpSendResult u = await snmp.SnmpSend(Dst("nosuchuser", SNMPv3secLevel.noAuthNoPriv), SNMPv3pduType.SNMP_MSG_GET, Vbl(SysName));
             Assert.Equal(SnmpSendResultType.Report, u.transportErrorType);
             Assert.Contains("usmStatsUnknownUserNames", u.transportErrorPrm);
         }
@@ -89,7 +89,7 @@ namespace Solnedor.Tests
         {
             var snmp = new DFSnmpPRT();
             const string B = "1.3.6.1.4.1.99999.1.";
-            SnmpSendResult r = await snmp.SnmpSend(Dst("md5user", SNMPv3secLevel.authNoPriv), SNMPv3pduType.GetRequest,
+            SnmpSendResult r = await snmp.SnmpSend(Dst("md5user", SNMPv3secLevel.authNoPriv), SNMPv3pduType.SNMP_MSG_GET,
                 Vbl(B + "1.0", B + "2.0", B + "3.0", B + "4.0", B + "5.0"));
             Assert.Equal(new[] { "-5", "4294967295", "200", "12345", "18446744073709551615" }, r.VarBindList.Select(v => v.Value));
             Assert.Equal(new[] { SNMPv3dataType.Integer, SNMPv3dataType.Counter, SNMPv3dataType.Unsigned, SNMPv3dataType.Timeticks, SNMPv3dataType.Counter64 },
