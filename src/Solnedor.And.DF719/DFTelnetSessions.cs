@@ -10,8 +10,8 @@ using System.Threading.Tasks;
 
 namespace Solnedor.And.CL.Telnet
 {
-    public delegate void DFTelnetSessionSrarClickHandler(DFTelnetSession sender, IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp, bool inAddCommand);
-    public delegate bool DFTelnetSessionGetSrarStateHandler(IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp);
+    public delegate void DFTelnetSessionStarClickHandler(DFTelnetSession sender, IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp, bool inAddCommand);
+    public delegate bool DFTelnetSessionGetStarStateHandler(IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp);
     public delegate bool DFTelnetSessionGetAddressExistsHandler(string inAddress);
 
     /// <summary>
@@ -25,8 +25,8 @@ namespace Solnedor.And.CL.Telnet
         /// <summary>The session that the session screen shows.</summary>
         public DFTelnetSession Current;
 
-        public event DFTelnetSessionSrarClickHandler OnSessionSrarClick;
-        public event DFTelnetSessionGetSrarStateHandler OnGetSrarState;
+        public event DFTelnetSessionStarClickHandler OnSessionStarClick;
+        public event DFTelnetSessionGetStarStateHandler OnGetStarState;
         public event DFTelnetSessionGetAddressExistsHandler OnGetAddressExists;
 
         public DFTelnetSessions(SynchronizationContext inSyncContext)
@@ -44,16 +44,16 @@ namespace Solnedor.And.CL.Telnet
             return OnGetAddressExists(inAddress);
         }
 
-        public bool GetSrarState(DFTelnetSession inSession)
+        public bool GetStarState(DFTelnetSession inSession)
         {
-            return OnGetSrarState != null && OnGetSrarState(IPAddress.Parse(inSession.RemoteAddress), inSession.RemotePort, inSession.ProtoTypeNum, inSession.App);
+            return OnGetStarState != null && OnGetStarState(IPAddress.Parse(inSession.RemoteAddress), inSession.RemotePort, inSession.ProtoTypeNum, inSession.App);
         }
 
-        public void SessionSrarClick(DFTelnetSession inSession, bool inAddCommand)
+        public void SessionStarClick(DFTelnetSession inSession, bool inAddCommand)
         {
             SyncContext.Post(_ =>
             {
-                if (OnSessionSrarClick != null) OnSessionSrarClick(inSession, IPAddress.Parse(inSession.RemoteAddress), inSession.RemotePort, inSession.ProtoTypeNum, inSession.App, inAddCommand);
+                if (OnSessionStarClick != null) OnSessionStarClick(inSession, IPAddress.Parse(inSession.RemoteAddress), inSession.RemotePort, inSession.ProtoTypeNum, inSession.App, inAddCommand);
             }, null);
         }
 
@@ -172,12 +172,12 @@ namespace Solnedor.And.CL.Telnet
         /// </summary>
         public bool Starred
         {
-            get { return sessions.GetSrarState(this); }
+            get { return sessions.GetStarState(this); }
         }
 
         public void StarClick()
         {
-            sessions.SessionSrarClick(this, !Starred);
+            sessions.SessionStarClick(this, !Starred);
         }
 
         /// <summary>

@@ -40,24 +40,24 @@ namespace Solnedor.And.DF719
 
 			// Handlers are attached in OnCreate, after base.OnCreate, so session queries reach
 			// AppHelper only once the application has been created.
-			telnetSessions.OnSessionSrarClick += TelnetSessions_OnSessionSrarClick;
-            telnetSessions.OnGetSrarState += TelnetSessions_OnGetSrarState;
+			telnetSessions.OnSessionStarClick += TelnetSessions_OnSessionStarClick;
+            telnetSessions.OnGetStarState += TelnetSessions_OnGetStarState;
             telnetSessions.OnGetAddressExists += TelnetSessions_OnGetAddressExists;
         }
 
         private bool TelnetSessions_OnGetAddressExists(string inAddress)
         {
-			// проверить наличие сохранённых установок srar для адреса
+			// проверить наличие сохранённых установок star для адреса
 			return AppHelper.GetSavedInstanceAddressExists(inAddress);
         }
 
-        private bool TelnetSessions_OnGetSrarState(IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp)
+        private bool TelnetSessions_OnGetStarState(IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp)
         {
-			// получить состояние установки srar по ip и имени приложения
-			return AppHelper.GetSavedInstanceState(inAddress, inPort,(int) inProtoTypeNum, inApp);
+			// получить состояние установки star по ip и имени приложения
+			return AppHelper.GetSavedInstanceState(inAddress, inPort, inProtoTypeNum, inApp);
         }
 
-        private void TelnetSessions_OnSessionSrarClick(DFTelnetSession sender, IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp, bool inAddCommand)
+        private void TelnetSessions_OnSessionStarClick(DFTelnetSession sender, IPAddress inAddress, int inPort, int inProtoTypeNum, string inApp, bool inAddCommand)
         {
 			// The change is recorded in memory first, so state queries see it even before the
 			// background save finishes.
@@ -65,7 +65,7 @@ namespace Solnedor.And.DF719
 			// Saving runs on a thread-pool task so the click handler returns without waiting on
 			// file I/O. Nothing awaits it, so a failed save goes unobserved, and two quick clicks
 			// can run saves concurrently.
-			Task.Run( () => AppHelper.SaveSavedInstaces());
+			Task.Run( () => AppHelper.SaveSavedInstances());
 		}
 	}
 }

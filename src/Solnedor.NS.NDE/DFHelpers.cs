@@ -348,18 +348,18 @@ namespace Solnedor.NS.NDE
             foreach (string vl_bb in vl_ids) vl_key = vl_key + "." + byte.Parse(vl_bb, System.Globalization.NumberStyles.HexNumber).ToString();
 
             // The fixed ".1" before the key selects VLAN 1 in the Q-BRIDGE table.
-            string v1_Qbdtp_OIDmask = "1.3.6.1.2.1.17.7.1.2.2.1.2.1" + vl_key;
-            string v1_bdtp_OIDmask = "1.3.6.1.2.1.17.4.3.1.2" + vl_key;
-            string v1_bdtp_noFDB_selfMac_OIDmask = "1.3.6.1.2.1.17.4.3.1.2.1" + vl_key;
+            string vl_Qbdtp_OIDmask = "1.3.6.1.2.1.17.7.1.2.2.1.2.1" + vl_key;
+            string vl_bdtp_OIDmask = "1.3.6.1.2.1.17.4.3.1.2" + vl_key;
+            string vl_bdtp_noFDB_selfMac_OIDmask = "1.3.6.1.2.1.17.4.3.1.2.1" + vl_key;
 
             List<SNMPv3varBind> ret = new List<SNMPv3varBind>();
             ret.Add(new SNMPv3varBind("1.3.6.1.2.1.1.5.0", SNMPv3dataType.Null, ""));          // Name
             ret.Add(new SNMPv3varBind("1.3.6.1.2.1.1.6.0", SNMPv3dataType.Null, ""));          // Location
             // The parser reads these bindings by position 0..4, so their order must match
             // GetPortParseResult.
-            ret.Add(new SNMPv3varBind(v1_Qbdtp_OIDmask, SNMPv3dataType.Null, ""));             // 1 QBDTP (vlanID=1)
-            ret.Add(new SNMPv3varBind(v1_bdtp_OIDmask, SNMPv3dataType.Null, ""));              // 2 BDTP
-            ret.Add(new SNMPv3varBind(v1_bdtp_noFDB_selfMac_OIDmask, SNMPv3dataType.Null, ""));// 3 BDTP (no FDB table. For Cisco 3600)
+            ret.Add(new SNMPv3varBind(vl_Qbdtp_OIDmask, SNMPv3dataType.Null, ""));             // 1 QBDTP (vlanID=1)
+            ret.Add(new SNMPv3varBind(vl_bdtp_OIDmask, SNMPv3dataType.Null, ""));              // 2 BDTP
+            ret.Add(new SNMPv3varBind(vl_bdtp_noFDB_selfMac_OIDmask, SNMPv3dataType.Null, ""));// 3 BDTP (no FDB table. For Cisco 3600)
             return ret;
         }
 
@@ -368,7 +368,7 @@ namespace Solnedor.NS.NDE
             DFSwitchPortFinderResult res = new DFSwitchPortFinderResult();
             try
             {
-                SnmpSendResult ResultObject = (SnmpSendResult)inResultObject;
+                SnmpSendResult ResultObject = inResultObject;
                 res.SwitchAddress = ResultObject.peerAddress;
                 if (ResultObject.transportError == "")
                 {
@@ -461,7 +461,7 @@ namespace Solnedor.NS.NDE
         private List<DFSnmpPRT> GetFDBsBatchSNMPs = new List<DFSnmpPRT>();
         public List<DFSwitchPortFinderFDBDevice> DiscoveredFDBs = new List<DFSwitchPortFinderFDBDevice>();
 
-        public async Task<List<DFSwitchPortFinderFDBDevice>> GetFDBsBatchAsync(List<SNMPv3agent> inAgentns)
+        public async Task<List<DFSwitchPortFinderFDBDevice>> GetFDBsBatchAsync(List<SNMPv3agent> inAgents)
         {
             // Only one batch may run at a time, since the discovered list and the SNMP session
             // list are shared fields.
@@ -475,7 +475,7 @@ namespace Solnedor.NS.NDE
 
                 await Task.Run(() =>
                 {
-                    foreach (SNMPv3agent agent in inAgentns)
+                    foreach (SNMPv3agent agent in inAgents)
                     {
                         DFSnmpPRT snmpPRT = new DFSnmpPRT();
                         // Sessions are closed by this class, either in the completion handler or
@@ -562,8 +562,8 @@ namespace Solnedor.NS.NDE
                 return;
             if (disposedValue)
                 return;
-            SnmpSendResult ro = (SnmpSendResult)ResultObject;
-            if (ro != null && (ro.transportErrorType != default(SnmpSendResultType)))
+            SnmpSendResult ro = ResultObject;
+            if (ro != null && (ro.transportErrorType != SnmpSendResultType.Error))
             {
                 if (ro.VarBindList[0].OID.StartsWith("1.3.6.1.2.1.17.7.1.2.2.1.2") && ro.VarBindList[0].Value != "" ||
                     ro.VarBindList[1].OID.StartsWith("1.3.6.1.2.1.17.4.3.1.2") && ro.VarBindList[1].Value != "" ||

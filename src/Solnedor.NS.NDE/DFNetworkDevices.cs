@@ -110,8 +110,7 @@ namespace Solnedor.NS.NDE
             var client = new DnsClient(vl_stateObject.DnsServerAddress, 53);
             string vl_rev_dns = await client.Reverse(vl_stateObject.HostAddress);
 
-            DFNetworkDeviceDnsInfoResult vl_ret = vl_stateObject;
-            vl_ret.ReversDnsName = vl_rev_dns;
+            vl_stateObject.ReversDnsName = vl_rev_dns;
 
             return vl_stateObject;
         }
@@ -134,8 +133,8 @@ namespace Solnedor.NS.NDE
                         var vl_tsk = Task.Factory.StartNew(async (object inObject) =>
                         {
                             DFNetworkDeviceSslInfoResult vl_ret = inObject as DFNetworkDeviceSslInfoResult;
-                            DFSslChecker vl_skl = new DFSslChecker();
-                            DFSslCheckResult vl_result = await vl_skl.SslCheck(vl_ret.HostAddress, vl_ret.Port);
+                            DFSslChecker vl_checker = new DFSslChecker();
+                            DFSslCheckResult vl_result = await vl_checker.SslCheck(vl_ret.HostAddress, vl_ret.Port);
                             // The policy errors and certificate are copied only when the check
                             // reports no error. On a negative Error the result is still stored and
                             // reported, with those fields left unset.

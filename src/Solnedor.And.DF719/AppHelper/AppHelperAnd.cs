@@ -248,7 +248,7 @@ namespace Solnedor.And.DF719.AppHelper
             }
         }
 
-        public void SaveSavedInstaces()
+        public void SaveSavedInstances()
         {
             lock (SavedInstances) Save(SavedInstancesFile, SavedInstances);
         }
