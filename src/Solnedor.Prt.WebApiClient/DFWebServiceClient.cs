@@ -28,7 +28,7 @@ namespace Solnedor.Prt.WebApiClient {
 			ret.data = "";
 			System.Net.HttpWebRequest req;
 
-			req = (System.Net.HttpWebRequest)WebRequest.CreateHttp(inAddr);
+			req = WebRequest.CreateHttp(inAddr);
 			byte[] bytesToWrite = Encoding.UTF8.GetBytes(inData);
 			req.Method = "POST";
 			req.ContentType = "application/json";
@@ -143,10 +143,10 @@ namespace Solnedor.Prt.WebApiClient {
 				StreamReader sr = new StreamReader(stream);
 				string jsonString = sr.ReadToEnd();
 
-				DFTransport dfRet2 = JsonConvert.DeserializeObject<DFTransport>(jsonString);
+				DFTransport dfRet = JsonConvert.DeserializeObject<DFTransport>(jsonString);
 				// An empty body deserializes to null; it is reported like any other bad reply.
-				if (dfRet2 == null) throw new Exception("Empty reply");
-				state.ret = dfRet2;
+				if (dfRet == null) throw new Exception("Empty reply");
+				state.ret = dfRet;
 			} catch (Exception e) {
 				state.ret.error = -1;
 				state.ret.errorMessage = e.Message;
@@ -164,8 +164,7 @@ namespace Solnedor.Prt.WebApiClient {
 		public virtual void RequestWebCallbackStream(IAsyncResult ar) {
 			RequestWebCallbackObjectStream state = (RequestWebCallbackObjectStream)ar.AsyncState;
 			try {
-				Stream request1 = state.req.EndGetRequestStream(ar);
-				state.ret = request1;
+				state.ret = state.req.EndGetRequestStream(ar);
 			} catch (Exception) {
 				// A null stream tells RequestWeb that the upload channel could not be opened.
 				state.ret = null;
