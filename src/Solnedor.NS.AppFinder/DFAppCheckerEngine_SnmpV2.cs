@@ -77,14 +77,12 @@ namespace Solnedor.NS.AppFinder
 			vl_result.Prms = Prms;
 			vl_result.Sender = this;
 
-			SnmpSendResult vl_r_t=null;
 			try 			
 			{
-				vl_r_t = inResultObject;
-				if (vl_r_t != null) vl_result.Success = vl_r_t.transportError == "";
+				if (inResultObject != null) vl_result.Success = inResultObject.transportError == "";
 					else vl_result.Success = false;
 
-                vl_result.CheckResultObject = vl_r_t;
+                vl_result.CheckResultObject = inResultObject;
 
 				//exec
 				if (vl_result.Success)

@@ -368,33 +368,32 @@ namespace Solnedor.NS.NDE
             DFSwitchPortFinderResult res = new DFSwitchPortFinderResult();
             try
             {
-                SnmpSendResult ResultObject = inResultObject;
-                res.SwitchAddress = ResultObject.peerAddress;
-                if (ResultObject.transportError == "")
+                res.SwitchAddress = inResultObject.peerAddress;
+                if (inResultObject.transportError == "")
                 {
-                    res.SwitchName = ResultObject.VarBindList[0].Value;         // System.Name
-                    res.SwitchLocation = ResultObject.VarBindList[1].Value;     // System.Location
+                    res.SwitchName = inResultObject.VarBindList[0].Value;         // System.Name
+                    res.SwitchLocation = inResultObject.VarBindList[1].Value;     // System.Location
 
                     // --- QBDTP ---
-                    if (ResultObject.VarBindList[2].InnerBytes.Length != 0)
+                    if (inResultObject.VarBindList[2].InnerBytes.Length != 0)
                     {
                         res.Error = DFSwitchPortFinderResultErrorType.NoError;
                         res.ErrorText = "No Error. Q-B.";
-                        res.PortNumber = ResultObject.VarBindList[2].Value;
+                        res.PortNumber = inResultObject.VarBindList[2].Value;
                     }
                     // --- BDTP ---
-                    else if (ResultObject.VarBindList[3].InnerBytes.Length != 0)
+                    else if (inResultObject.VarBindList[3].InnerBytes.Length != 0)
                     {
                         res.Error = DFSwitchPortFinderResultErrorType.NoError;
                         res.ErrorText = "No Error. B-DL.";
-                        res.PortNumber = ResultObject.VarBindList[3].Value;
+                        res.PortNumber = inResultObject.VarBindList[3].Value;
                     }
                     // --- BTP (BDTP with no FDB mac table response. For Cisco 3600(mac is port 1)) ---                        
-                    else if (ResultObject.VarBindList[4].InnerBytes.Length != 0)
+                    else if (inResultObject.VarBindList[4].InnerBytes.Length != 0)
                     {
                         res.Error = DFSwitchPortFinderResultErrorType.NoError;
                         res.ErrorText = "No Error. B-TP.";
-                        res.PortNumber = ResultObject.VarBindList[4].Value;
+                        res.PortNumber = inResultObject.VarBindList[4].Value;
                     }
                     // --- Not found ---
                     else
@@ -407,8 +406,8 @@ namespace Solnedor.NS.NDE
                 else
                 {
                     res.Error = DFSwitchPortFinderResultErrorType.Error;
-                    res.ErrorText = ResultObject.transportError + " (" + ResultObject.transportErrorPrm + ")";
-                    res.SwitchAddress = ResultObject.peerAddress;
+                    res.ErrorText = inResultObject.transportError + " (" + inResultObject.transportErrorPrm + ")";
+                    res.SwitchAddress = inResultObject.peerAddress;
                 }
                 return res;
             }
@@ -562,20 +561,19 @@ namespace Solnedor.NS.NDE
                 return;
             if (disposedValue)
                 return;
-            SnmpSendResult ro = ResultObject;
-            if (ro != null && (ro.transportErrorType != SnmpSendResultType.Error))
+            if (ResultObject != null && (ResultObject.transportErrorType != SnmpSendResultType.Error))
             {
-                if (ro.VarBindList[0].OID.StartsWith("1.3.6.1.2.1.17.7.1.2.2.1.2") && ro.VarBindList[0].Value != "" ||
-                    ro.VarBindList[1].OID.StartsWith("1.3.6.1.2.1.17.4.3.1.2") && ro.VarBindList[1].Value != "" ||
-                    ro.VarBindList[2].OID.StartsWith("1.3.6.1.2.1.17.4.3.1.2.1") && ro.VarBindList[2].Value != "")
+                if (ResultObject.VarBindList[0].OID.StartsWith("1.3.6.1.2.1.17.7.1.2.2.1.2") && ResultObject.VarBindList[0].Value != "" ||
+                    ResultObject.VarBindList[1].OID.StartsWith("1.3.6.1.2.1.17.4.3.1.2") && ResultObject.VarBindList[1].Value != "" ||
+                    ResultObject.VarBindList[2].OID.StartsWith("1.3.6.1.2.1.17.4.3.1.2.1") && ResultObject.VarBindList[2].Value != "")
                 {
 
                     DiscoveredFDBs.Add(new DFSwitchPortFinderFDBDevice()
                     {
                         agent = Sender.lastAgent,
-                        Name = DFHelperPRT.IsNull(ro.VarBindList[3].Value, ""),             // System.Name
-                        Location = DFHelperPRT.IsNull(ro.VarBindList[4].Value, ""),         // System.Location
-                        SystemMAC = ro.VarBindList[5].OID.StartsWith("1.3.6.1.2.1.17.1.1") ? DFHelperPRT.IsNull(BitConverter.ToString(ro.VarBindList[5].InnerBytes), "").ToUpper() : "",         // BridgeAddress
+                        Name = DFHelperPRT.IsNull(ResultObject.VarBindList[3].Value, ""),             // System.Name
+                        Location = DFHelperPRT.IsNull(ResultObject.VarBindList[4].Value, ""),         // System.Location
+                        SystemMAC = ResultObject.VarBindList[5].OID.StartsWith("1.3.6.1.2.1.17.1.1") ? DFHelperPRT.IsNull(BitConverter.ToString(ResultObject.VarBindList[5].InnerBytes), "").ToUpper() : "",         // BridgeAddress
                     });
                 }
             }
